@@ -1,0 +1,185 @@
+using UnityEngine;
+
+/// <summary>
+/// Turret that, while open, turns toward the nearest target within TargetRadius and fires at it
+/// through Weapon_T230.
+/// </summary>
+public class Weapon_T230_Helper : WeaponHelper
+{
+    private Weapon_T230 mWeapon;
+
+    private Transform FirePos;
+
+    private Transform YAixs;
+
+    private float TargetRadius = 100;
+
+    protected override void Init()
+    {
+        base.Init();
+
+        WeaponObj = YHUtils.Instantiate(mTemplate.PrefabsName, mSelfTrans.parent);
+        WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
+
+        // The whole model root is the turning part, so rotating it also turns FirePos and the
+        // attack area.
+        YAixs = WeaponObj.transform;
+        TargetRadius = mTemplate.TargetRaidus;
+
+        FirePos = YHUtils.FindGameObjectByName(WeaponObj, "FirePos").transform;
+
+        string transform = mCarStuffInfo.Trans;
+        string zone = mCarStuffInfo.Zone;
+        ResumeTime = mTemplate.ResumeTime;
+        Duration = GetFloat(mTemplate.Duration, WeaponLevel);
+        {
+            string[] tem = transform.Split('_');
+            WeaponObj.transform.localPosition = GetVector3(tem[0]);
+            WeaponObj.transform.localRotation = Quaternion.Euler(GetVector3(tem[1]));
+            WeaponObj.transform.localScale = GetVector3(tem[2]);
+        }
+        {
+            string[] tem = zone.Split('_');
+            mSelfTrans.localPosition = GetVector3(tem[0]);
+            mSelfTrans.localRotation = Quaternion.Euler(GetVector3(tem[1]));
+            mSelfTrans.localScale = GetVector3(tem[2]);
+        }
+
+        mWeapon = YHUtils.FindGameObjectByNameInAllChildren(WeaponObj, mTemplate.AttackArea).AddComponent<Weapon_T230>();
+        mWeapon.AddIgnoreObject(ignoreObject, this);
+        mWeapon.AttackEffectCallback += AttackEffectCallback;
+        RefreshAttributes();
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other as BoxCollider)
+        {
+            return;
+        }
+
+        // Without the host, AI cars neither open nor close the turret.
+        if (!IsHost && other.transform.GetComponentInParent<CarAI>())
+        {
+            return;
+        }
+
+        DoOpen();
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other as BoxCollider)
+        {
+            return;
+        }
+
+        // Same filter as on entry, so an AI car leaving cannot close a turret it could not open.
+        if (!IsHost && other.transform.GetComponentInParent<CarAI>())
+        {
+            return;
+        }
+
+        DoClose();
+    }
+
+    private void AttackEffectCallback()
+    {
+        Transform tem = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, FirePos, 2);
+        tem.localRotation = Quaternion.Euler(GetVector3(mTemplate.FireRotate));
+
+        Vector3 start = YAixs.position;
+        // Aims one unit above the target's origin; only the CarBody layer within TargetRadius
+        // counts, and a miss shows the muzzle effect but no hit effect.
+        Vector3 dir = mWeapon.BeAttackedCar.transform.position + Vector3.up - start;
+        RaycastHit hitInfor;
+        if (Physics.Raycast(start, dir, out hitInfor, TargetRadius, LayerMask.GetMask("CarBody")))
+        {
+            Debug.Log(hitInfor.transform.name);
+
+            Transform effect = GameManager.getInstance().PlayITOEffect(mTemplate.HitEffect, mWeapon.BeAttackedCar.transform, 2);
+            effect.position = hitInfor.point;
+        }
+    }
+
+    private void LateUpdate()
+    {
+        if (Open)
+        {
+            // Re-queried every frame so the target always follows the nearest car; null clears the
+            // target and stops firing.
+            Car target = mGameWorldMap.GetHostTarget(YAixs.position, TargetRadius);
+            mWeapon.BeAttackedCar = target;
+            if (!target)
+            {
+                return;
+            }
+
+            Vector2 Forward = new Vector2(YAixs.position.x, YAixs.position.z);
+            Vector2 tempPos = new Vector2(target.transform.position.x, target.transform.position.z);
+            // Angle on the x–z plane from the target direction to +z; for example a target
+            // straight along +x gives -90.
+            float tempAngle = Vector2.SignedAngle(tempPos - Forward, Vector2.up);
+            // Eases toward the aim each frame at rate 8 per second rather than snapping; the lerp
+            // factor above 1 on a long frame just snaps.
+            YAixs.localRotation = Quaternion.Lerp(YAixs.localRotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
+        }
+        else
+        {
+            // When closed the target is cleared, so Weapon_T230 stops firing.
+            if (mWeapon.BeAttackedCar)
+            {
+                mWeapon.BeAttackedCar = null;
+            }
+        }
+    }
+
+    public override void DisabledHelper()
+    {
+        mWeapon.enabled = false;
+        base.DisabledHelper();
+    }
+
+    public override void DoOpen()
+    {
+        if (!Open)
+        {
+            base.DoOpen();
+            Open = true;
+            mWeapon.Open = Open;
+        }
+    }
+    public override void DoClose()
+    {
+        if (Open)
+        {
+            base.DoClose();
+            Open = false;
+            mWeapon.Open = Open;
+        }
+    }
+
+    public override void AddLevel()
+    {
+        base.AddLevel();
+
+        WeaponLevel++;
+        RefreshAttributes();
+    }
+    public override void InitAPByBase(float aiAP)
+    {
+        base.InitAPByBase(aiAP);
+
+        WeaponLevel = 1;
+        AIAP = aiAP;
+        RefreshAttributes();
+    }
+
+    private void RefreshAttributes()
+    {
+        mWeapon.CD = GetFloat(mTemplate.CD, WeaponLevel);
+        mWeapon.AP = AIAP > 0 ? AIAP : GetAPByPower(mTemplate.AP, WeaponLevel);
+        HP = GetFloat(mTemplate.HP, WeaponLevel);
+        Power = GetFloat(mTemplate.Power, WeaponLevel);
+    }
+}
