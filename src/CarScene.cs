@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using LinqTools;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
