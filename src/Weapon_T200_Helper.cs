@@ -14,6 +14,7 @@ public class Weapon_T200_Helper : WeaponHelper
         base.Init();
 
         WeaponObj = YHUtils.Instantiate(mTemplate.PrefabsName, mSelfTrans.parent);
+        WeaponAni = WeaponObj.GetComponent<Animator>();
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
 
         string transform = mCarStuffInfo.Trans;

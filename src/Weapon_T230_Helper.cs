@@ -118,7 +118,7 @@ public class Weapon_T230_Helper : WeaponHelper
             Vector2 Forward = new Vector2(YAixs.position.x, YAixs.position.z);
             Vector2 tempPos = new Vector2(target.transform.position.x, target.transform.position.z);
             // Angle on the x–z plane from the target direction to +z; for example a target
-            // straight along +x gives -90.
+            // straight along +x gives 90.
             float tempAngle = Vector2.SignedAngle(tempPos - Forward, Vector2.up);
             // Eases toward the aim each frame at rate 8 per second rather than snapping; the lerp
             // factor above 1 on a long frame just snaps.

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// A fresh scene with the start's assets and no saved state, and lookups of a car's parts.
+/// </summary>
+public static class World
+{
+	private static bool sRegistered;
+
+	public static GameWorldMap NewMap()
+	{
+		if (!sRegistered) Assets.Register();
+		sRegistered = true;
+		Engine.ClearScene();
+		PlayerPrefs.DeleteAll();
+		Time.timeScale = 1;
+		return new GameObject("CarRoot").AddComponent<GameWorldMap>();
+	}
+
+	public static CarHost Host(GameWorldMap map, string key = "0001")
+	{
+		return CarHost.Create(HostTemplate.Tem(key), map);
+	}
+
+	/// <summary>An enemy car placed at x.</summary>
+	public static CarAI Enemy(GameWorldMap map, float x, string key = "A1")
+	{
+		CarAI car = CarAI.Create(AITemplate.Tem(key), map);
+		car.transform.position = new Vector3(x, 0, 0);
+		return car;
+	}
+
+	public static Collider Body(Car car) { return car.GetComponent<MeshCollider>(); }
+
+	public static WeaponHelper Weapon(Car car, string placement)
+	{
+		return YHUtils.FindGameObjectByName(car.gameObject, placement).GetComponent<WeaponHelper>();
+	}
+
+	public static Collider Zone(Car car, string placement) { return Weapon(car, placement).GetComponent<Collider>(); }
+
+	public static Collider Area(Car car, string placement)
+	{
+		return YHUtils.FindComponent<Collider>(Weapon(car, placement).WeaponObj, "AttackArea");
+	}
+
+	public static string LastTrigger(Car car, string placement)
+	{
+		Animator ani = Weapon(car, placement).WeaponAni;
+		return ani.triggers.Count > 0 ? ani.triggers[ani.triggers.Count - 1] : null;
+	}
+}
