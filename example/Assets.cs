@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The editor's assets that the code loads, registered with Resources under their paths: each holds
@@ -21,8 +23,16 @@ public static class Assets
 		return obj;
 	}
 
+	/// <summary>Registers the assets and the scenes, each built as the editor saved it.</summary>
 	public static void Register()
 	{
+		SceneManager.Register("LoadingScene", () => Make("LoadingScene", null, typeof(LoadingScene)));
+		SceneManager.Register("GameScene", () =>
+		{
+			GameObject scene = new GameObject("GameScene");
+			Make("CarRoot", scene.transform, typeof(GameWorldMap));
+			scene.AddComponent<GameScene>();
+		});
 		foreach (string car in new string[] { "car_01", "car_02", "car_03" })
 		{
 			GameObject root = Prefab("Entities/Car/" + car, typeof(MeshCollider), typeof(Rigidbody));
@@ -44,6 +54,16 @@ public static class Assets
 			}
 			if (weapon == "w301") Make("FirePos", root.transform);
 		}
+		Prefab("Entities/MapElement/Terminal/terminal_01", typeof(MapElementTerminal), typeof(BoxCollider));
+		Prefab("Entities/MapElement/Trap/trap_tutorial", typeof(MapElementTrapTutorial), typeof(BoxCollider)).GetComponent<BoxCollider>().isTrigger = true;
+		GameObject trap = Prefab("Entities/MapElement/Trap/trap_01", typeof(MapElementTrap), typeof(BoxCollider), typeof(Rigidbody));
+		trap.GetComponent<MapElementTrap>().AP = 30;
+		trap.GetComponent<MapElementTrap>().EffectTimes = 2;
+		GameObject tank = Prefab("Entities/MapElement/Tank/tank_01", typeof(MapElementTank), typeof(BoxCollider), typeof(Animator));
+		tank.GetComponent<BoxCollider>().isTrigger = true;
+		tank.GetComponent<MapElementTank>().Tank = Make("Tank", tank.transform, typeof(BoxCollider)).transform;
+		Make("RebornPos", tank.transform);
+		Make("Text", Prefab("UI/Prefabs/GameScene/TutorialTrap").transform, typeof(Text)).GetComponent<Text>().text = "Tutorial: steer clear of the trap!";
 		foreach (string effect in new string[] { "hit_01", "hit_02", "fire_01", "fire_02", "fire_03", "levelup" })
 		{
 			Prefab("Entities/Effect/" + effect, typeof(ParticleSystem));

@@ -1,8 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
+using LitJson;
 
 /// <summary>
-/// The root of the cars of the world: the player's car and the enemies.
+/// The root of the world: the player's car, the enemies and the level's objects.
 /// </summary>
 public class GameWorldMap : MonoBehaviour
 {
@@ -49,5 +50,39 @@ public class GameWorldMap : MonoBehaviour
             }
         }
         return target;
+    }
+
+    /// <summary>
+    /// Loads the level's JSON text from Resources: each record's "path" is an element prefab,
+    /// placed under the map and set up from the record.
+    /// </summary>
+    public void LoadLevel(string jsonName)
+    {
+        TextAsset asset = Resources.Load<TextAsset>(jsonName);
+        JsonData records = JsonMapper.ToObject(asset.text);
+        Resources.UnloadAsset(asset);
+        for (int i = 0; i < records.Count; i++)
+        {
+            MapElement element = YHUtils.Instantiate((string)records[i]["path"], transform).GetComponent<MapElement>();
+            element.Serialize(records[i]);
+            element.Enter();
+        }
+    }
+
+    /// <summary>
+    /// The level's elements as JSON, leaving out those made at runtime (NotToJson).
+    /// </summary>
+    public string LevelToJson()
+    {
+        JsonData records = new JsonData();
+        records.SetJsonType(JsonType.Array);
+        foreach (MapElement element in GetComponentsInChildren<MapElement>())
+        {
+            if (!element.NotToJson)
+            {
+                records.Add(element.ToJson());
+            }
+        }
+        return records.ToJson();
     }
 }

@@ -146,3 +146,21 @@ namespace UnityEngine
 		}
 	}
 }
+
+namespace UnityEngine.SceneManagement
+{
+	/// <summary>Scenes are built in the editor; here the start registers a builder for each.</summary>
+	public static class SceneManager
+	{
+		private static System.Collections.Generic.Dictionary<string, System.Action> sScenes = new System.Collections.Generic.Dictionary<string, System.Action>();
+
+		public static void Register(string name, System.Action build) { sScenes[name] = build; }
+
+		/// <summary>Destroys the open scene's objects (but those kept between scenes) and builds the named one.</summary>
+		public static void LoadScene(string name)
+		{
+			Engine.ClearScene();
+			sScenes[name]();
+		}
+	}
+}

@@ -100,7 +100,7 @@ namespace UnityEngine
 		private static float Deg(double r)
 		{
 			double d = Math.Round(r * 180 / Math.PI, 4) % 360;
-			return (float)(d < 0 ? d + 360 : d);
+			return (float)(d < 0 ? d + 360 : d == 0 ? 0 : d);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

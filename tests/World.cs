@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// A fresh scene with the start's assets and no saved state, and lookups of a car's parts.
@@ -15,6 +16,14 @@ public static class World
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		return new GameObject("CarRoot").AddComponent<GameWorldMap>();
+	}
+
+	/// <summary>Opens the game scene as the start does, and gives its world map.</summary>
+	public static GameWorldMap GameScene()
+	{
+		NewMap();
+		SceneManager.LoadScene("GameScene");
+		return GameManager.getInstance().GetGameScene().mGameWorldMap;
 	}
 
 	public static CarHost Host(GameWorldMap map, string key = "0001")
