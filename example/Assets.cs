@@ -27,6 +27,7 @@ public static class Assets
 	public static void Register()
 	{
 		SceneManager.Register("LoadingScene", () => Make("LoadingScene", null, typeof(LoadingScene)));
+		SceneManager.Register("CarScene", BuildCarScene);
 		SceneManager.Register("GameScene", () =>
 		{
 			GameObject scene = new GameObject("GameScene");
@@ -64,9 +65,76 @@ public static class Assets
 		tank.GetComponent<MapElementTank>().Tank = Make("Tank", tank.transform, typeof(BoxCollider)).transform;
 		Make("RebornPos", tank.transform);
 		Make("Text", Prefab("UI/Prefabs/GameScene/TutorialTrap").transform, typeof(Text)).GetComponent<Text>().text = "Tutorial: steer clear of the trap!";
+		Prefab("UI/Prefabs/CarScene/CarPageArrow", typeof(Image), typeof(CustomButton), typeof(CanvasGroup));
+		Make("cover", Prefab("UI/Prefabs/CarScene/CarPageIndex", typeof(Image)).transform, typeof(Image));
+		GameObject cell = Prefab("UI/Prefabs/CarScene/WeaponItem", typeof(Image), typeof(CustomButton));
+		Make("Icon", cell.transform, typeof(Image));
+		Make("Selected", cell.transform);
+		Make("Equiped", cell.transform);
+		Make("LevelLabel", cell.transform, typeof(Text));
+		Make("EquipBtn", cell.transform, typeof(Image), typeof(CustomButton));
+		Make("LevelUpBtn", cell.transform, typeof(Image), typeof(CustomButton));
 		foreach (string effect in new string[] { "hit_01", "hit_02", "fire_01", "fire_02", "fire_03", "levelup" })
 		{
 			Prefab("Entities/Effect/" + effect, typeof(ParticleSystem));
 		}
+	}
+
+	/// <summary>
+	/// The garage: only the objects CarScene looks up by name, with the components it fetches.
+	/// </summary>
+	private static void BuildCarScene()
+	{
+		GameObject scene = new GameObject("CarScene");
+		Transform root = scene.transform;
+		Make("MainCamera", root, typeof(Camera));
+		Make("CarRoot", root, typeof(GameWorldMap), typeof(DG.Tweening.DOTweenAnimation));
+		Make("Cylinder001", root, typeof(DG.Tweening.DOTweenAnimation));
+		Make("ParticlePos", root);
+		Make("EventSystem", root, typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
+		Transform canvas = Make("Canvas", Make("UIRoot", root).transform, typeof(RectTransform)).transform;
+		((RectTransform)canvas).sizeDelta = new Vector2(1080, 1920);
+		Make("FullScreenEvent", canvas, typeof(UGUIEvent));
+		Transform top = Make("TopLayer", canvas).transform;
+		foreach (string flag in new string[] { "FRFlag", "LRFlag", "TFlag" })
+		{
+			Transform f = Make(flag, top).transform;
+			Make("Icon", f, typeof(Image));
+			Make("DefaultIcon", f, typeof(Image));
+		}
+		Make("CashLabel", top, typeof(Text));
+		Make("DiamondLabel", top, typeof(Text));
+		Make("BackBtn", top, typeof(Image), typeof(CustomButton));
+		Make("NameLabel", Make("NameBg", canvas).transform, typeof(Text));
+		Transform stars = Make("StarLayer", canvas).transform;
+		for (int i = 1; i <= 5; i++) Make("Star" + i, stars, typeof(Image));
+		Make("StarLabel", canvas, typeof(Text));
+		Transform attributes = Make("AttributeLayer", canvas, typeof(RectTransform)).transform;
+		foreach (string a in new string[] { "HP", "GS" })
+		{
+			Make(a + "NameLabel", attributes, typeof(Text));
+			Make(a + "CountLabel", attributes, typeof(Text));
+			foreach (string bar in new string[] { "UpIcon", "UpPro", "CurPro", "DownPro" }) Make(a + bar, attributes, typeof(Image));
+		}
+		Transform pages = Make("PageBtnLayer", canvas).transform;
+		Transform weapons = Make("WeaponLayer", canvas).transform;
+		string[] labels = { "@2010", "@2011", "@2012" };
+		string[] lists = { "FR", "LR", "T" };
+		for (int i = 0; i < 3; i++)
+		{
+			Make(labels[i], Make(lists[i] + "Btn", pages, typeof(Image), typeof(CustomButton)).transform, typeof(Text));
+			Make(lists[i] + "ScrollView", Make(lists[i] + "ScrollLayer", weapons).transform, typeof(ScrollRectSwapperGrid));
+		}
+		Make("CarPageLayer", canvas);
+		Make("CUnlockLevelLabel", Make("CUnlockLevel", canvas).transform, typeof(Text));
+		Transform unlock = Make("CUnlockAds", canvas).transform;
+		Make("CUnlockAdsLabel", unlock, typeof(Text));
+		Make("GotLabel", unlock, typeof(Text));
+		Make("TrialLabel", unlock, typeof(Text));
+		foreach (string button in new string[] { "CGotBtn", "CDiamondBtn", "CAdsBtn" })
+		{
+			Make(button + "Label", Make(button, unlock, typeof(Image), typeof(CustomButton)).transform, typeof(Text));
+		}
+		scene.AddComponent<CarScene>();
 	}
 }

@@ -18,7 +18,7 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Assets.Register();
-		SceneManager.LoadScene(args.Length > 0 ? args[0] : "GameScene");
+		SceneManager.LoadScene(args.Length > 0 ? args[0] : "CarScene");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -48,9 +48,57 @@ public static class Program
 			case "texts":
 				foreach (Text text in Object.FindObjectsOfType<Text>()) Console.WriteLine(Name(text.gameObject) + ": " + text.text);
 				break;
+			case "click": Click(Find(w[1])); break;
+			case "cell":
+				GameObject cell = Find(w[1] + "ScrollView").transform.GetChild(int.Parse(w[2]) - 1).gameObject;
+				Click(w[3] == "tap" ? cell : YHUtils.FindGameObjectByName(cell, w[3] == "equip" ? "EquipBtn" : "LevelUpBtn"));
+				break;
+			case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
+			case "tree": Tree(Find(w[1]), ""); break;
 			case "save": Console.WriteLine(Object.FindObjectsOfType<GameWorldMap>()[0].LevelToJson()); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
+	}
+
+	/// <summary>A click, as the event system delivers it: only on a shown object that takes raycasts.</summary>
+	private static void Click(GameObject obj)
+	{
+		Image image = obj.GetComponent<Image>();
+		if (!obj.activeInHierarchy || (image != null && !image.raycastTarget))
+		{
+			Console.WriteLine("not shown: " + obj.name);
+			return;
+		}
+		foreach (UnityEngine.EventSystems.IPointerClickHandler h in obj.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+	}
+
+	/// <summary>A finger down at x1 on the full-screen event object, moved to x2 in ten steps a frame apart, then up.</summary>
+	private static void Drag(float x1, float x2)
+	{
+		UGUIEvent screen = Object.FindObjectsOfType<UGUIEvent>()[0];
+		screen.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(x1, 0) });
+		for (int i = 1; i <= 10; i++)
+		{
+			Engine.Frame();
+			screen.OnDrag(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(x1 + (x2 - x1) * i / 10, 0) });
+		}
+		screen.OnPointerUp(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(x2, 0) });
+	}
+
+	/// <summary>Prints the shown objects below obj: texts, sprites, bar fills and faded groups.</summary>
+	private static void Tree(GameObject obj, string indent)
+	{
+		if (!obj.activeInHierarchy) return;
+		string line = indent + obj.name;
+		Text text = obj.GetComponent<Text>();
+		Image image = obj.GetComponent<Image>();
+		CanvasGroup group = obj.GetComponent<CanvasGroup>();
+		if (text != null) line += " \"" + text.text + "\"";
+		if (image != null && image.sprite) line += " [" + image.sprite.name + "]";
+		if (image != null && image.fillAmount < 1) line += " fill " + image.fillAmount.ToString("0.00");
+		if (group != null) line += " alpha " + group.alpha;
+		Console.WriteLine(line);
+		foreach (Transform child in obj.transform) Tree(child.gameObject, indent + "  ");
 	}
 
 	private static void PrintCars()

@@ -255,7 +255,7 @@ public partial class CarScene : SceneBase
 		ccCarRootTransform.localPosition = CarRootPosition + new Vector3(0f, 0f, offset);
 
 		// The page switch needs more than 0.2 after compression, so the raw drag must exceed about
-		// 0.25. Dragging right (positive) moves to the previous car only above index 1. Dragging
+		// 0.65. Dragging right (positive) moves to the previous car only above index 1. Dragging
 		// left moves to the next only below mCount.
 		bool switchPage = Mathf.Abs(offset) > 0.2f && ((offset > 0f && selectIndex > 1) || (offset < 0f && selectIndex < mCount));
 

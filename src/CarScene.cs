@@ -6,6 +6,156 @@ using UnityEngine.UI;
 
 public partial class CarScene : SceneBase
 {
+	private GameObject mAttributeLayer;
+	private RectTransform mAttributeLayer_RectTransform;
+	private GameObject mBackBtn;
+	private CustomButton mBackBtn_CustomButton;
+	private GameObject mCAdsBtn;
+	private CustomButton mCAdsBtn_CustomButton;
+	private GameObject mCAdsBtnLabel;
+	private Text mCAdsBtnLabel_Text;
+	private GameObject mCanvas;
+	private RectTransform mCanvas_RectTransform;
+	private GameObject mCarPageLayer;
+	private Transform mCarPageLayerTransform;
+	private GameObject mCarRoot;
+	private DOTweenAnimation mCarRoot_DOTweenAnimation;
+	private GameWorldMap mCarRoot_GameWorldMap;
+	private Transform mCarRoot_Transform;
+	private Transform mCarRootTransform;
+	private GameObject mCashLabel;
+	private Text mCashLabel_Text;
+	private GameObject mCDiamondBtn;
+	private CustomButton mCDiamondBtn_CustomButton;
+	private GameObject mCDiamondBtnLabel;
+	private Text mCDiamondBtnLabel_Text;
+	private GameObject mCGotBtn;
+	private CustomButton mCGotBtn_CustomButton;
+	private GameObject mCGotBtnLabel;
+	private Text mCGotBtnLabel_Text;
+	private GameObject mCUnlockAds;
+	private GameObject mCUnlockAdsLabel;
+	private Text mCUnlockAdsLabel_Text;
+	private GameObject mCUnlockLevel;
+	private GameObject mCUnlockLevelLabel;
+	private Text mCUnlockLevelLabel_Text;
+	private GameObject mCylinder001;
+	private DOTweenAnimation mCylinder001_DOTweenAnimation;
+	private Transform mCylinder001Transform;
+	private GameObject mDiamondLabel;
+	private Text mDiamondLabel_Text;
+	private GameObject mEventSystem;
+	private EventSystem mEventSystem_EventSystem;
+	private StandaloneInputModule mEventSystem_StandaloneInputModule;
+	private Transform mEventSystem_Transform;
+	private Transform mEventSystemTransform;
+	private GameObject mFRBtn;
+	private CustomButton mFRBtn_CustomButton;
+	private Image mFRBtn_Image;
+	private GameObject mFRScrollLayer;
+	private GameObject mFRScrollView;
+	private ScrollRectSwapperGrid mFRScrollView_ScrollRectSwapperGrid;
+	private GameObject mFullScreenEvent;
+	private UGUIEvent mFullScreenEvent_UGUIEvent;
+	private GameObject mGotLabel;
+	private Text mGotLabel_Text;
+	private GameObject mGSCountLabel;
+	private Text mGSCountLabel_Text;
+	private GameObject mGSCurPro;
+	private Image mGSCurPro_Image;
+	private GameObject mGSDownPro;
+	private Image mGSDownPro_Image;
+	private GameObject mGSNameLabel;
+	private Text mGSNameLabel_Text;
+	private GameObject mGSUpIcon;
+	private Image mGSUpIcon_Image;
+	private GameObject mGSUpPro;
+	private Image mGSUpPro_Image;
+	private GameObject mHPCountLabel;
+	private Text mHPCountLabel_Text;
+	private GameObject mHPCurPro;
+	private Image mHPCurPro_Image;
+	private GameObject mHPDownPro;
+	private Image mHPDownPro_Image;
+	private GameObject mHPNameLabel;
+	private Text mHPNameLabel_Text;
+	private GameObject mHPUpIcon;
+	private Image mHPUpIcon_Image;
+	private GameObject mHPUpPro;
+	private Image mHPUpPro_Image;
+	private GameObject mLRBtn;
+	private CustomButton mLRBtn_CustomButton;
+	private Image mLRBtn_Image;
+	private GameObject mLRScrollLayer;
+	private GameObject mLRScrollView;
+	private ScrollRectSwapperGrid mLRScrollView_ScrollRectSwapperGrid;
+	private GameObject mMainCamera;
+	private Camera mMainCamera_Camera;
+	private Transform mMainCamera_Transform;
+	private Transform mMainCameraTransform;
+	private GameObject mNameBg;
+	private Transform mNameBgTransform;
+	private GameObject mNameLabel;
+	private Text mNameLabel_Text;
+	private GameObject mPageBtnLayer;
+	private GameObject mParticlePos;
+	private Transform mParticlePos_Transform;
+	private Transform mParticlePosTransform;
+	private GameObject mStarLabel;
+	private Text mStarLabel_Text;
+	private GameObject mStarLayer;
+	private GameObject mTBtn;
+	private CustomButton mTBtn_CustomButton;
+	private Image mTBtn_Image;
+	private GameObject mTopLayer;
+	private GameObject mTrialLabel;
+	private Text mTrialLabel_Text;
+	private GameObject mTScrollLayer;
+	private GameObject mTScrollView;
+	private ScrollRectSwapperGrid mTScrollView_ScrollRectSwapperGrid;
+	private GameObject mUIRoot;
+	private Transform mUIRootTransform;
+	private GameObject mWeaponLayer;
+
+	private int mCount;
+	private int mSelectIndex;
+	private int mTrueUseIndex;
+	private int EnterByLocateCarIndex = 0;
+	private int PageIndexCur;
+	private int PageIndexPre;
+	private Vector3 StateSavePosition;
+	private Vector3 CarRootPosition;
+	private float AttributeMaxHP;
+	private float AttributeMaxPower;
+	private float EquipedHP;
+	private float EquipedPower;
+	private float mLastTouchScreenPosX;
+	private GameObject LeftArrow;
+	private GameObject RightArrow;
+	private System.Collections.Generic.List<Image> mCarPageIndexImages = new System.Collections.Generic.List<Image>();
+	private System.Collections.Generic.List<WeaponItem> FRItems = new System.Collections.Generic.List<WeaponItem>();
+	private System.Collections.Generic.List<WeaponItem> LRItems = new System.Collections.Generic.List<WeaponItem>();
+	private System.Collections.Generic.List<WeaponItem> TItems = new System.Collections.Generic.List<WeaponItem>();
+	private WeaponItem CurSelectFRItem;
+	private WeaponItem CurSelectLRItem;
+	private WeaponItem CurSelectTItem;
+	private WeaponItem CurEquipFRItem;
+	private WeaponItem CurEquipLRItem;
+	private WeaponItem CurEquipTItem;
+	private CarHost mCar;
+	private GameObject mCarDefault;
+	private HostTemplate mHostTemplate;
+	private CarTemplate mCarTemplate;
+	private bool IsOpenCar;
+	private bool IsUnlockCar;
+	private int AdsNeedCount;
+	private int AdsGotCount;
+	private int DiamondCost;
+	private bool UnlockCarByDiamond = false;
+	private bool UpdateComplete = false;
+	// Leaving a weapon page puts its selection back on the equipped weapon.
+	private bool ResetSelectedItemToEquipItem = true;
+
 	public DOTweenAnimation ccCylinder001_DOTweenAnimation
 	{
 		get
@@ -219,6 +369,1110 @@ public partial class CarScene : SceneBase
 				mEventSystem_StandaloneInputModule = this.ccEventSystem.GetComponent<StandaloneInputModule>();
 			}
 			return mEventSystem_StandaloneInputModule;
+		}
+	}
+
+	public GameObject ccAttributeLayer
+	{
+		get
+		{
+			if (!mAttributeLayer)
+			{
+				mAttributeLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "AttributeLayer");
+			}
+			return mAttributeLayer;
+		}
+	}
+
+	public RectTransform ccAttributeLayer_RectTransform
+	{
+		get
+		{
+			if (mAttributeLayer_RectTransform == null)
+			{
+				mAttributeLayer_RectTransform = this.ccAttributeLayer.GetComponent<RectTransform>();
+			}
+			return mAttributeLayer_RectTransform;
+		}
+	}
+
+	public GameObject ccBackBtn
+	{
+		get
+		{
+			if (!mBackBtn)
+			{
+				mBackBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "BackBtn");
+			}
+			return mBackBtn;
+		}
+	}
+
+	public CustomButton ccBackBtn_CustomButton
+	{
+		get
+		{
+			if (mBackBtn_CustomButton == null)
+			{
+				mBackBtn_CustomButton = this.ccBackBtn.GetComponent<CustomButton>();
+			}
+			return mBackBtn_CustomButton;
+		}
+	}
+
+	public GameObject ccCAdsBtn
+	{
+		get
+		{
+			if (!mCAdsBtn)
+			{
+				mCAdsBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CAdsBtn");
+			}
+			return mCAdsBtn;
+		}
+	}
+
+	public CustomButton ccCAdsBtn_CustomButton
+	{
+		get
+		{
+			if (mCAdsBtn_CustomButton == null)
+			{
+				mCAdsBtn_CustomButton = this.ccCAdsBtn.GetComponent<CustomButton>();
+			}
+			return mCAdsBtn_CustomButton;
+		}
+	}
+
+	public GameObject ccCAdsBtnLabel
+	{
+		get
+		{
+			if (!mCAdsBtnLabel)
+			{
+				mCAdsBtnLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CAdsBtnLabel");
+			}
+			return mCAdsBtnLabel;
+		}
+	}
+
+	public Text ccCAdsBtnLabel_Text
+	{
+		get
+		{
+			if (mCAdsBtnLabel_Text == null)
+			{
+				mCAdsBtnLabel_Text = this.ccCAdsBtnLabel.GetComponent<Text>();
+			}
+			return mCAdsBtnLabel_Text;
+		}
+	}
+
+	public GameObject ccCanvas
+	{
+		get
+		{
+			if (!mCanvas)
+			{
+				mCanvas = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "Canvas");
+			}
+			return mCanvas;
+		}
+	}
+
+	public RectTransform ccCanvas_RectTransform
+	{
+		get
+		{
+			if (mCanvas_RectTransform == null)
+			{
+				mCanvas_RectTransform = this.ccCanvas.GetComponent<RectTransform>();
+			}
+			return mCanvas_RectTransform;
+		}
+	}
+
+	public GameObject ccCarPageLayer
+	{
+		get
+		{
+			if (!mCarPageLayer)
+			{
+				mCarPageLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CarPageLayer");
+			}
+			return mCarPageLayer;
+		}
+	}
+
+	public Transform ccCarPageLayerTransform
+	{
+		get
+		{
+			if (!mCarPageLayerTransform)
+			{
+				mCarPageLayerTransform = ccCarPageLayer.transform;
+			}
+			return mCarPageLayerTransform;
+		}
+	}
+
+	public GameObject ccCashLabel
+	{
+		get
+		{
+			if (!mCashLabel)
+			{
+				mCashLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CashLabel");
+			}
+			return mCashLabel;
+		}
+	}
+
+	public Text ccCashLabel_Text
+	{
+		get
+		{
+			if (mCashLabel_Text == null)
+			{
+				mCashLabel_Text = this.ccCashLabel.GetComponent<Text>();
+			}
+			return mCashLabel_Text;
+		}
+	}
+
+	public GameObject ccCDiamondBtn
+	{
+		get
+		{
+			if (!mCDiamondBtn)
+			{
+				mCDiamondBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CDiamondBtn");
+			}
+			return mCDiamondBtn;
+		}
+	}
+
+	public CustomButton ccCDiamondBtn_CustomButton
+	{
+		get
+		{
+			if (mCDiamondBtn_CustomButton == null)
+			{
+				mCDiamondBtn_CustomButton = this.ccCDiamondBtn.GetComponent<CustomButton>();
+			}
+			return mCDiamondBtn_CustomButton;
+		}
+	}
+
+	public GameObject ccCDiamondBtnLabel
+	{
+		get
+		{
+			if (!mCDiamondBtnLabel)
+			{
+				mCDiamondBtnLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CDiamondBtnLabel");
+			}
+			return mCDiamondBtnLabel;
+		}
+	}
+
+	public Text ccCDiamondBtnLabel_Text
+	{
+		get
+		{
+			if (mCDiamondBtnLabel_Text == null)
+			{
+				mCDiamondBtnLabel_Text = this.ccCDiamondBtnLabel.GetComponent<Text>();
+			}
+			return mCDiamondBtnLabel_Text;
+		}
+	}
+
+	public GameObject ccCGotBtn
+	{
+		get
+		{
+			if (!mCGotBtn)
+			{
+				mCGotBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CGotBtn");
+			}
+			return mCGotBtn;
+		}
+	}
+
+	public CustomButton ccCGotBtn_CustomButton
+	{
+		get
+		{
+			if (mCGotBtn_CustomButton == null)
+			{
+				mCGotBtn_CustomButton = this.ccCGotBtn.GetComponent<CustomButton>();
+			}
+			return mCGotBtn_CustomButton;
+		}
+	}
+
+	public GameObject ccCGotBtnLabel
+	{
+		get
+		{
+			if (!mCGotBtnLabel)
+			{
+				mCGotBtnLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CGotBtnLabel");
+			}
+			return mCGotBtnLabel;
+		}
+	}
+
+	public Text ccCGotBtnLabel_Text
+	{
+		get
+		{
+			if (mCGotBtnLabel_Text == null)
+			{
+				mCGotBtnLabel_Text = this.ccCGotBtnLabel.GetComponent<Text>();
+			}
+			return mCGotBtnLabel_Text;
+		}
+	}
+
+	public GameObject ccCUnlockAds
+	{
+		get
+		{
+			if (!mCUnlockAds)
+			{
+				mCUnlockAds = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CUnlockAds");
+			}
+			return mCUnlockAds;
+		}
+	}
+
+	public GameObject ccCUnlockAdsLabel
+	{
+		get
+		{
+			if (!mCUnlockAdsLabel)
+			{
+				mCUnlockAdsLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CUnlockAdsLabel");
+			}
+			return mCUnlockAdsLabel;
+		}
+	}
+
+	public Text ccCUnlockAdsLabel_Text
+	{
+		get
+		{
+			if (mCUnlockAdsLabel_Text == null)
+			{
+				mCUnlockAdsLabel_Text = this.ccCUnlockAdsLabel.GetComponent<Text>();
+			}
+			return mCUnlockAdsLabel_Text;
+		}
+	}
+
+	public GameObject ccCUnlockLevel
+	{
+		get
+		{
+			if (!mCUnlockLevel)
+			{
+				mCUnlockLevel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CUnlockLevel");
+			}
+			return mCUnlockLevel;
+		}
+	}
+
+	public GameObject ccCUnlockLevelLabel
+	{
+		get
+		{
+			if (!mCUnlockLevelLabel)
+			{
+				mCUnlockLevelLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "CUnlockLevelLabel");
+			}
+			return mCUnlockLevelLabel;
+		}
+	}
+
+	public Text ccCUnlockLevelLabel_Text
+	{
+		get
+		{
+			if (mCUnlockLevelLabel_Text == null)
+			{
+				mCUnlockLevelLabel_Text = this.ccCUnlockLevelLabel.GetComponent<Text>();
+			}
+			return mCUnlockLevelLabel_Text;
+		}
+	}
+
+	public GameObject ccCylinder001
+	{
+		get
+		{
+			if (!mCylinder001)
+			{
+				mCylinder001 = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "Cylinder001");
+			}
+			return mCylinder001;
+		}
+	}
+
+	public Transform ccCylinder001Transform
+	{
+		get
+		{
+			if (!mCylinder001Transform)
+			{
+				mCylinder001Transform = ccCylinder001.transform;
+			}
+			return mCylinder001Transform;
+		}
+	}
+
+	public GameObject ccDiamondLabel
+	{
+		get
+		{
+			if (!mDiamondLabel)
+			{
+				mDiamondLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "DiamondLabel");
+			}
+			return mDiamondLabel;
+		}
+	}
+
+	public Text ccDiamondLabel_Text
+	{
+		get
+		{
+			if (mDiamondLabel_Text == null)
+			{
+				mDiamondLabel_Text = this.ccDiamondLabel.GetComponent<Text>();
+			}
+			return mDiamondLabel_Text;
+		}
+	}
+
+	public GameObject ccFRBtn
+	{
+		get
+		{
+			if (!mFRBtn)
+			{
+				mFRBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "FRBtn");
+			}
+			return mFRBtn;
+		}
+	}
+
+	public CustomButton ccFRBtn_CustomButton
+	{
+		get
+		{
+			if (mFRBtn_CustomButton == null)
+			{
+				mFRBtn_CustomButton = this.ccFRBtn.GetComponent<CustomButton>();
+			}
+			return mFRBtn_CustomButton;
+		}
+	}
+
+	public Image ccFRBtn_Image
+	{
+		get
+		{
+			if (mFRBtn_Image == null)
+			{
+				mFRBtn_Image = this.ccFRBtn.GetComponent<Image>();
+			}
+			return mFRBtn_Image;
+		}
+	}
+
+	public GameObject ccFRScrollLayer
+	{
+		get
+		{
+			if (!mFRScrollLayer)
+			{
+				mFRScrollLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "FRScrollLayer");
+			}
+			return mFRScrollLayer;
+		}
+	}
+
+	public GameObject ccFRScrollView
+	{
+		get
+		{
+			if (!mFRScrollView)
+			{
+				mFRScrollView = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "FRScrollView");
+			}
+			return mFRScrollView;
+		}
+	}
+
+	public ScrollRectSwapperGrid ccFRScrollView_ScrollRectSwapperGrid
+	{
+		get
+		{
+			if (mFRScrollView_ScrollRectSwapperGrid == null)
+			{
+				mFRScrollView_ScrollRectSwapperGrid = this.ccFRScrollView.GetComponent<ScrollRectSwapperGrid>();
+			}
+			return mFRScrollView_ScrollRectSwapperGrid;
+		}
+	}
+
+	public GameObject ccFullScreenEvent
+	{
+		get
+		{
+			if (!mFullScreenEvent)
+			{
+				mFullScreenEvent = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "FullScreenEvent");
+			}
+			return mFullScreenEvent;
+		}
+	}
+
+	public UGUIEvent ccFullScreenEvent_UGUIEvent
+	{
+		get
+		{
+			if (mFullScreenEvent_UGUIEvent == null)
+			{
+				mFullScreenEvent_UGUIEvent = this.ccFullScreenEvent.GetComponent<UGUIEvent>();
+			}
+			return mFullScreenEvent_UGUIEvent;
+		}
+	}
+
+	public GameObject ccGotLabel
+	{
+		get
+		{
+			if (!mGotLabel)
+			{
+				mGotLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GotLabel");
+			}
+			return mGotLabel;
+		}
+	}
+
+	public Text ccGotLabel_Text
+	{
+		get
+		{
+			if (mGotLabel_Text == null)
+			{
+				mGotLabel_Text = this.ccGotLabel.GetComponent<Text>();
+			}
+			return mGotLabel_Text;
+		}
+	}
+
+	public GameObject ccGSCountLabel
+	{
+		get
+		{
+			if (!mGSCountLabel)
+			{
+				mGSCountLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSCountLabel");
+			}
+			return mGSCountLabel;
+		}
+	}
+
+	public Text ccGSCountLabel_Text
+	{
+		get
+		{
+			if (mGSCountLabel_Text == null)
+			{
+				mGSCountLabel_Text = this.ccGSCountLabel.GetComponent<Text>();
+			}
+			return mGSCountLabel_Text;
+		}
+	}
+
+	public GameObject ccGSCurPro
+	{
+		get
+		{
+			if (!mGSCurPro)
+			{
+				mGSCurPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSCurPro");
+			}
+			return mGSCurPro;
+		}
+	}
+
+	public Image ccGSCurPro_Image
+	{
+		get
+		{
+			if (mGSCurPro_Image == null)
+			{
+				mGSCurPro_Image = this.ccGSCurPro.GetComponent<Image>();
+			}
+			return mGSCurPro_Image;
+		}
+	}
+
+	public GameObject ccGSDownPro
+	{
+		get
+		{
+			if (!mGSDownPro)
+			{
+				mGSDownPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSDownPro");
+			}
+			return mGSDownPro;
+		}
+	}
+
+	public Image ccGSDownPro_Image
+	{
+		get
+		{
+			if (mGSDownPro_Image == null)
+			{
+				mGSDownPro_Image = this.ccGSDownPro.GetComponent<Image>();
+			}
+			return mGSDownPro_Image;
+		}
+	}
+
+	public GameObject ccGSNameLabel
+	{
+		get
+		{
+			if (!mGSNameLabel)
+			{
+				mGSNameLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSNameLabel");
+			}
+			return mGSNameLabel;
+		}
+	}
+
+	public Text ccGSNameLabel_Text
+	{
+		get
+		{
+			if (mGSNameLabel_Text == null)
+			{
+				mGSNameLabel_Text = this.ccGSNameLabel.GetComponent<Text>();
+			}
+			return mGSNameLabel_Text;
+		}
+	}
+
+	public GameObject ccGSUpIcon
+	{
+		get
+		{
+			if (!mGSUpIcon)
+			{
+				mGSUpIcon = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSUpIcon");
+			}
+			return mGSUpIcon;
+		}
+	}
+
+	public Image ccGSUpIcon_Image
+	{
+		get
+		{
+			if (mGSUpIcon_Image == null)
+			{
+				mGSUpIcon_Image = this.ccGSUpIcon.GetComponent<Image>();
+			}
+			return mGSUpIcon_Image;
+		}
+	}
+
+	public GameObject ccGSUpPro
+	{
+		get
+		{
+			if (!mGSUpPro)
+			{
+				mGSUpPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "GSUpPro");
+			}
+			return mGSUpPro;
+		}
+	}
+
+	public Image ccGSUpPro_Image
+	{
+		get
+		{
+			if (mGSUpPro_Image == null)
+			{
+				mGSUpPro_Image = this.ccGSUpPro.GetComponent<Image>();
+			}
+			return mGSUpPro_Image;
+		}
+	}
+
+	public GameObject ccHPCountLabel
+	{
+		get
+		{
+			if (!mHPCountLabel)
+			{
+				mHPCountLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPCountLabel");
+			}
+			return mHPCountLabel;
+		}
+	}
+
+	public Text ccHPCountLabel_Text
+	{
+		get
+		{
+			if (mHPCountLabel_Text == null)
+			{
+				mHPCountLabel_Text = this.ccHPCountLabel.GetComponent<Text>();
+			}
+			return mHPCountLabel_Text;
+		}
+	}
+
+	public GameObject ccHPCurPro
+	{
+		get
+		{
+			if (!mHPCurPro)
+			{
+				mHPCurPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPCurPro");
+			}
+			return mHPCurPro;
+		}
+	}
+
+	public Image ccHPCurPro_Image
+	{
+		get
+		{
+			if (mHPCurPro_Image == null)
+			{
+				mHPCurPro_Image = this.ccHPCurPro.GetComponent<Image>();
+			}
+			return mHPCurPro_Image;
+		}
+	}
+
+	public GameObject ccHPDownPro
+	{
+		get
+		{
+			if (!mHPDownPro)
+			{
+				mHPDownPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPDownPro");
+			}
+			return mHPDownPro;
+		}
+	}
+
+	public Image ccHPDownPro_Image
+	{
+		get
+		{
+			if (mHPDownPro_Image == null)
+			{
+				mHPDownPro_Image = this.ccHPDownPro.GetComponent<Image>();
+			}
+			return mHPDownPro_Image;
+		}
+	}
+
+	public GameObject ccHPNameLabel
+	{
+		get
+		{
+			if (!mHPNameLabel)
+			{
+				mHPNameLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPNameLabel");
+			}
+			return mHPNameLabel;
+		}
+	}
+
+	public Text ccHPNameLabel_Text
+	{
+		get
+		{
+			if (mHPNameLabel_Text == null)
+			{
+				mHPNameLabel_Text = this.ccHPNameLabel.GetComponent<Text>();
+			}
+			return mHPNameLabel_Text;
+		}
+	}
+
+	public GameObject ccHPUpIcon
+	{
+		get
+		{
+			if (!mHPUpIcon)
+			{
+				mHPUpIcon = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPUpIcon");
+			}
+			return mHPUpIcon;
+		}
+	}
+
+	public Image ccHPUpIcon_Image
+	{
+		get
+		{
+			if (mHPUpIcon_Image == null)
+			{
+				mHPUpIcon_Image = this.ccHPUpIcon.GetComponent<Image>();
+			}
+			return mHPUpIcon_Image;
+		}
+	}
+
+	public GameObject ccHPUpPro
+	{
+		get
+		{
+			if (!mHPUpPro)
+			{
+				mHPUpPro = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "HPUpPro");
+			}
+			return mHPUpPro;
+		}
+	}
+
+	public Image ccHPUpPro_Image
+	{
+		get
+		{
+			if (mHPUpPro_Image == null)
+			{
+				mHPUpPro_Image = this.ccHPUpPro.GetComponent<Image>();
+			}
+			return mHPUpPro_Image;
+		}
+	}
+
+	public GameObject ccLRBtn
+	{
+		get
+		{
+			if (!mLRBtn)
+			{
+				mLRBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "LRBtn");
+			}
+			return mLRBtn;
+		}
+	}
+
+	public CustomButton ccLRBtn_CustomButton
+	{
+		get
+		{
+			if (mLRBtn_CustomButton == null)
+			{
+				mLRBtn_CustomButton = this.ccLRBtn.GetComponent<CustomButton>();
+			}
+			return mLRBtn_CustomButton;
+		}
+	}
+
+	public Image ccLRBtn_Image
+	{
+		get
+		{
+			if (mLRBtn_Image == null)
+			{
+				mLRBtn_Image = this.ccLRBtn.GetComponent<Image>();
+			}
+			return mLRBtn_Image;
+		}
+	}
+
+	public GameObject ccLRScrollLayer
+	{
+		get
+		{
+			if (!mLRScrollLayer)
+			{
+				mLRScrollLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "LRScrollLayer");
+			}
+			return mLRScrollLayer;
+		}
+	}
+
+	public GameObject ccLRScrollView
+	{
+		get
+		{
+			if (!mLRScrollView)
+			{
+				mLRScrollView = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "LRScrollView");
+			}
+			return mLRScrollView;
+		}
+	}
+
+	public ScrollRectSwapperGrid ccLRScrollView_ScrollRectSwapperGrid
+	{
+		get
+		{
+			if (mLRScrollView_ScrollRectSwapperGrid == null)
+			{
+				mLRScrollView_ScrollRectSwapperGrid = this.ccLRScrollView.GetComponent<ScrollRectSwapperGrid>();
+			}
+			return mLRScrollView_ScrollRectSwapperGrid;
+		}
+	}
+
+	public GameObject ccNameBg
+	{
+		get
+		{
+			if (!mNameBg)
+			{
+				mNameBg = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "NameBg");
+			}
+			return mNameBg;
+		}
+	}
+
+	public Transform ccNameBgTransform
+	{
+		get
+		{
+			if (!mNameBgTransform)
+			{
+				mNameBgTransform = ccNameBg.transform;
+			}
+			return mNameBgTransform;
+		}
+	}
+
+	public GameObject ccNameLabel
+	{
+		get
+		{
+			if (!mNameLabel)
+			{
+				mNameLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "NameLabel");
+			}
+			return mNameLabel;
+		}
+	}
+
+	public Text ccNameLabel_Text
+	{
+		get
+		{
+			if (mNameLabel_Text == null)
+			{
+				mNameLabel_Text = this.ccNameLabel.GetComponent<Text>();
+			}
+			return mNameLabel_Text;
+		}
+	}
+
+	public GameObject ccPageBtnLayer
+	{
+		get
+		{
+			if (!mPageBtnLayer)
+			{
+				mPageBtnLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "PageBtnLayer");
+			}
+			return mPageBtnLayer;
+		}
+	}
+
+	public GameObject ccStarLabel
+	{
+		get
+		{
+			if (!mStarLabel)
+			{
+				mStarLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "StarLabel");
+			}
+			return mStarLabel;
+		}
+	}
+
+	public Text ccStarLabel_Text
+	{
+		get
+		{
+			if (mStarLabel_Text == null)
+			{
+				mStarLabel_Text = this.ccStarLabel.GetComponent<Text>();
+			}
+			return mStarLabel_Text;
+		}
+	}
+
+	public GameObject ccStarLayer
+	{
+		get
+		{
+			if (!mStarLayer)
+			{
+				mStarLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "StarLayer");
+			}
+			return mStarLayer;
+		}
+	}
+
+	public GameObject ccTBtn
+	{
+		get
+		{
+			if (!mTBtn)
+			{
+				mTBtn = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "TBtn");
+			}
+			return mTBtn;
+		}
+	}
+
+	public CustomButton ccTBtn_CustomButton
+	{
+		get
+		{
+			if (mTBtn_CustomButton == null)
+			{
+				mTBtn_CustomButton = this.ccTBtn.GetComponent<CustomButton>();
+			}
+			return mTBtn_CustomButton;
+		}
+	}
+
+	public Image ccTBtn_Image
+	{
+		get
+		{
+			if (mTBtn_Image == null)
+			{
+				mTBtn_Image = this.ccTBtn.GetComponent<Image>();
+			}
+			return mTBtn_Image;
+		}
+	}
+
+	public GameObject ccTopLayer
+	{
+		get
+		{
+			if (!mTopLayer)
+			{
+				mTopLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "TopLayer");
+			}
+			return mTopLayer;
+		}
+	}
+
+	public GameObject ccTrialLabel
+	{
+		get
+		{
+			if (!mTrialLabel)
+			{
+				mTrialLabel = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "TrialLabel");
+			}
+			return mTrialLabel;
+		}
+	}
+
+	public Text ccTrialLabel_Text
+	{
+		get
+		{
+			if (mTrialLabel_Text == null)
+			{
+				mTrialLabel_Text = this.ccTrialLabel.GetComponent<Text>();
+			}
+			return mTrialLabel_Text;
+		}
+	}
+
+	public GameObject ccTScrollLayer
+	{
+		get
+		{
+			if (!mTScrollLayer)
+			{
+				mTScrollLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "TScrollLayer");
+			}
+			return mTScrollLayer;
+		}
+	}
+
+	public GameObject ccTScrollView
+	{
+		get
+		{
+			if (!mTScrollView)
+			{
+				mTScrollView = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "TScrollView");
+			}
+			return mTScrollView;
+		}
+	}
+
+	public ScrollRectSwapperGrid ccTScrollView_ScrollRectSwapperGrid
+	{
+		get
+		{
+			if (mTScrollView_ScrollRectSwapperGrid == null)
+			{
+				mTScrollView_ScrollRectSwapperGrid = this.ccTScrollView.GetComponent<ScrollRectSwapperGrid>();
+			}
+			return mTScrollView_ScrollRectSwapperGrid;
+		}
+	}
+
+	public GameObject ccUIRoot
+	{
+		get
+		{
+			if (!mUIRoot)
+			{
+				mUIRoot = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "UIRoot");
+			}
+			return mUIRoot;
+		}
+	}
+
+	public Transform ccUIRootTransform
+	{
+		get
+		{
+			if (!mUIRootTransform)
+			{
+				mUIRootTransform = ccUIRoot.transform;
+			}
+			return mUIRootTransform;
+		}
+	}
+
+	public GameObject ccWeaponLayer
+	{
+		get
+		{
+			if (!mWeaponLayer)
+			{
+				mWeaponLayer = YHUtils.FindGameObjectByNameInAllChildren(gameObject, "WeaponLayer");
+			}
+			return mWeaponLayer;
 		}
 	}
 

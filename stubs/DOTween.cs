@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
@@ -152,7 +153,18 @@ namespace DG.Tweening
 		{
 			foreach (Tween t in sTweens.ToArray())
 			{
-				if (!t.killed) t.Advance(dt);
+				// As DOTween's safe mode does, a tween whose target is destroyed, or whose callback
+				// fails, is killed.
+				if (t.target is Object && !(Object)t.target) t.killed = true;
+				try
+				{
+					if (!t.killed) t.Advance(dt);
+				}
+				catch (Exception e)
+				{
+					Debug.Log("DOTween: a tween was killed after an error: " + e.Message);
+					t.killed = true;
+				}
 				if (t.killed) sTweens.Remove(t);
 			}
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -13,6 +14,7 @@ public static class World
 		if (!sRegistered) Assets.Register();
 		sRegistered = true;
 		Engine.ClearScene();
+		Object.Destroy(GameManager.getInstance().gameObject);
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		return new GameObject("CarRoot").AddComponent<GameWorldMap>();
@@ -25,6 +27,29 @@ public static class World
 		SceneManager.LoadScene("GameScene");
 		return GameManager.getInstance().GetGameScene().mGameWorldMap;
 	}
+
+	/// <summary>Opens the garage as the start does and runs its first frame.</summary>
+	public static CarScene Garage()
+	{
+		NewMap();
+		SceneManager.LoadScene("CarScene");
+		Engine.Frame();
+		return Object.FindObjectsOfType<CarScene>()[0];
+	}
+
+	public static GameObject Find(string name)
+	{
+		foreach (GameObject go in Engine.SceneObjects()) if (go.name == name) return go;
+		return null;
+	}
+
+	public static void Click(GameObject button) { button.GetComponent<CustomButton>().OnPointerClick(null); }
+
+	public static void Click(string name) { Click(Find(name)); }
+
+	public static string Text(string name) { return Find(name).GetComponent<Text>().text; }
+
+	public static GameObject Cell(string list, int n) { return Find(list + "ScrollView").transform.GetChild(n - 1).gameObject; }
 
 	public static CarHost Host(GameWorldMap map, string key = "0001")
 	{
