@@ -16,7 +16,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Assets.Register();
 		SceneManager.LoadScene(args.Length > 0 ? args[0] : "CarScene");
 		string line;

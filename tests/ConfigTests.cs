@@ -5,6 +5,11 @@ using Xunit;
 
 public class ConfigTests : IDisposable
 {
+	public ConfigTests()
+	{
+		Dispose();
+	}
+
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
@@ -15,7 +20,6 @@ public class ConfigTests : IDisposable
 	[Fact]
 	public void TablesResolveTheirReferencesFromTheShippedData()
 	{
-		ConfigManager.Reset();
 		HostTemplate host = HostTemplate.Tem("0001");
 		Assert.Equal("0001", host.car.key);
 		Assert.Equal("c01", host.car.Characters.key);

@@ -17,6 +17,11 @@ public static class World
 		Object.Destroy(GameManager.getInstance().gameObject);
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
+		if (System.Environment.GetEnvironmentVariable("LANG") != "en_US.UTF-8")
+		{
+			System.Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+			ConfigManager.Reset();
+		}
 		return new GameObject("CarRoot").AddComponent<GameWorldMap>();
 	}
 
