@@ -120,8 +120,9 @@ namespace UnityEngine
 
 		private static void Deliver(string message, Collider a, Collider b)
 		{
-			if (a && b) a.gameObject.SendMessage(message, b);
-			if (a && b) b.gameObject.SendMessage(message, a);
+			if (!a || !b) return;
+			a.gameObject.SendMessage(message, b);
+			b.gameObject.SendMessage(message, a);
 		}
 
 		/// <summary>Two colliders start touching: each side gets OnTriggerEnter, then OnTriggerStay
