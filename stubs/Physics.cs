@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		public float spring;
 		public float damper;
-		public float targetPosition;
 	}
 
 	public class WheelCollider : Collider
