@@ -17,6 +17,7 @@ public class Weapon_T300_Helper : WeaponHelper
         WeaponObj = YHUtils.Instantiate(mTemplate.PrefabsName, mSelfTrans.parent);
         WeaponAni = WeaponObj.GetComponent<Animator>();
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
+        WeaponObj.AddComponent<Weapon_T300_Event>().mHelper = this;
 
         string transform = mCarStuffInfo.Trans;
         string zone = mCarStuffInfo.Zone;
@@ -83,9 +84,10 @@ public class Weapon_T300_Helper : WeaponHelper
     }
 
     /// <summary>
-    /// The attack clip's animation event; the hit lands only if the target is still held.
+    /// The attack clip's animation event, handed on from the model; the hit lands only if the
+    /// target is still held.
     /// </summary>
-    private void OnAttackEvent()
+    public void AttackEvent()
     {
         System.Action callback = mAttackCallback;
         mAttackCallback = null;

@@ -192,16 +192,17 @@ public class WeaponTests
 		CarHost car = World.Host(map);
 		CarAI enemy = World.Enemy(map, 0);
 		WeaponHelper helper = World.Weapon(car, "1T:2");
-		helper.gameObject.SendMessage("OnAttackEvent");
+		helper.WeaponObj.SendMessage("OnAttackEvent");
 		Engine.Touch(World.Body(enemy), World.Zone(car, "1T:2"));
 		Engine.Run(1.9f);
 		Assert.Null(World.LastTrigger(car, "1T:2"));
 		Engine.Run(0.2f);
 		Assert.Equal("attackOn", World.LastTrigger(car, "1T:2"));
+		helper.gameObject.SendMessage("OnAttackEvent");
 		Assert.Equal(80, enemy.HP);
-		helper.gameObject.SendMessage("OnAttackEvent");
+		helper.WeaponObj.SendMessage("OnAttackEvent");
 		Assert.Equal(40, enemy.HP);
-		helper.gameObject.SendMessage("OnAttackEvent");
+		helper.WeaponObj.SendMessage("OnAttackEvent");
 		Assert.Equal(40, enemy.HP);
 	}
 
