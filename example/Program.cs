@@ -56,10 +56,7 @@ public static class Program
 				break;
 			case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
 			case "tree": Tree(Find(w[1]), ""); break;
-			case "where":
-				Transform t = Find(w[1]).transform;
-				Console.WriteLine(string.Format("{0} at {1} angles {2} scale {3}", w[1], t.position, t.eulerAngles, t.lossyScale));
-				break;
+			case "where": Transform t = Find(w[1]).transform; Console.WriteLine(w[1] + " at " + t.position + " angles " + t.eulerAngles + " scale " + t.lossyScale); break;
 			case "move": Find(w[1]).transform.position = new Vector3(float.Parse(w[2]), float.Parse(w[3]), float.Parse(w[4])); break;
 			case "save": Console.WriteLine(Object.FindObjectsOfType<GameWorldMap>()[0].LevelToJson()); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
