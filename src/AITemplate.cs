@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One opponent record per key. The AITemplate text is parsed into a shared static table on the
@@ -53,8 +54,9 @@ public class AITemplate
 
 		AITemplate.msData.Clear();
         // Records end with "%-%" and a bare LF, and fields are split on "%^%". Every record needs
-        // 22 fields, so a short record or a trailing separator throws IndexOutOfRangeException.
-        string[] temp = AITemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        // 22 fields, so a short record throws IndexOutOfRangeException; the empty entry after the
+        // last separator is dropped.
+        string[] temp = AITemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -81,20 +83,20 @@ public class AITemplate
 			newData.WB = element[6];
 			newData.WT = element[7];
 				// A value that fails to parse leaves 0.
-				float.TryParse(element[8], out newData.HPBase);
-				float.TryParse(element[9], out newData.waitingDistance);
-				float.TryParse(element[10], out newData.mcf_accelerate_duration);
-				float.TryParse(element[11], out newData.approachDistance);
-				float.TryParse(element[12], out newData.approachSpeed);
-				float.TryParse(element[13], out newData.radarCastDistance);
-				float.TryParse(element[14], out newData.waitDistance);
-				float.TryParse(element[15], out newData.waitScale);
-				float.TryParse(element[16], out newData.idlingDistance);
-				float.TryParse(element[17], out newData.idlingScale);
-				float.TryParse(element[18], out newData.pursuitDistance);
-				float.TryParse(element[19], out newData.pursuitScale);
-				float.TryParse(element[20], out newData.sprintDistance);
-				float.TryParse(element[21], out newData.sprintScale);
+				float.TryParse(element[8], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.HPBase);
+				float.TryParse(element[9], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.waitingDistance);
+				float.TryParse(element[10], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_accelerate_duration);
+				float.TryParse(element[11], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.approachDistance);
+				float.TryParse(element[12], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.approachSpeed);
+				float.TryParse(element[13], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.radarCastDistance);
+				float.TryParse(element[14], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.waitDistance);
+				float.TryParse(element[15], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.waitScale);
+				float.TryParse(element[16], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.idlingDistance);
+				float.TryParse(element[17], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.idlingScale);
+				float.TryParse(element[18], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.pursuitDistance);
+				float.TryParse(element[19], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.pursuitScale);
+				float.TryParse(element[20], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.sprintDistance);
+				float.TryParse(element[21], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.sprintScale);
 
 			// A repeated key throws ArgumentException.
 			AITemplate.msData.Add(newData.key, newData);

@@ -31,9 +31,9 @@ public class CarStuffTemplate
 		ConfigManager.Initialize();
 
 		CarStuffTemplate.msData.Clear();
-        // Each record needs four fields. A short record, including the empty one left by a
-        // trailing separator, throws IndexOutOfRangeException.
-        string[] temp = CarStuffTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        // Each record needs four fields. A short record throws IndexOutOfRangeException; the
+        // empty entry left by a trailing separator is dropped.
+        string[] temp = CarStuffTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Car record. Parsing this table also parses the character table it references.
@@ -42,7 +43,7 @@ public class CarTemplate
 		CarTemplate.msData.Clear();
         // Each record needs 14 fields in the order read below, and a short record throws
         // IndexOutOfRangeException.
-        string[] temp = CarTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = CarTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -70,10 +71,10 @@ public class CarTemplate
 			}
 			if(newData.CharactersList.Count > 0) newData.Characters = newData.CharactersList[0];
 
-				float.TryParse(element[10], out newData.CharacterFlyOutScale);
+				float.TryParse(element[10], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.CharacterFlyOutScale);
 				int.TryParse(element[11], out newData.Star);
-				float.TryParse(element[12], out newData.HP);
-				float.TryParse(element[13], out newData.Power);
+				float.TryParse(element[12], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.HP);
+				float.TryParse(element[13], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.Power);
 
 			// A duplicate key throws ArgumentException and leaves the records read so far in the
 			// table.

@@ -31,7 +31,7 @@ public class CharacterTemplate
 		CharacterTemplate.msData.Clear();
         // Each record has four fields. Records must end with "%-%" and a bare LF, so a file saved
         // with CRLF endings is not split into records.
-        string[] temp = CharacterTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = CharacterTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

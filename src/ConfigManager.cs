@@ -36,9 +36,9 @@ public class ConfigManager
 		ConfigManager.sInitialized = true;
 
 		string language = Application.systemLanguage.ToString().ToLower();
-		// Chinese variants are folded to "chinese" before the hook sees the name. Whatever the
-		// hook returns selects the strings file below.
-		language = language.Contains("chinese") ? "chinese" : language;
+		// Chinese variants other than traditional are folded to "chinese" before the hook sees the
+		// name. Whatever the hook returns selects the strings file below.
+		language = language.Contains("chinese") && language != "chinesetraditional" ? "chinese" : language;
 
 		if(ConfigManager.onLanguageConvert != null)
 		{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Named numeric constants, holding one float per key.
@@ -29,7 +30,7 @@ public class GlobalTemplate
 		GlobalTemplate.msData.Clear();
         // Each record has two fields, and a record without the value field throws
         // IndexOutOfRangeException.
-        string[] temp = GlobalTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = GlobalTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -39,7 +40,7 @@ public class GlobalTemplate
 			newData.key = element[0];
 				// An unparsable value is stored as 0, so a bad entry reads as zero instead of
 				// failing.
-				float.TryParse(element[1], out newData.value);
+				float.TryParse(element[1], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.value);
 
 			GlobalTemplate.msData.Add(newData.key, newData);
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Player vehicle tuning per key. car is the first entry of carList and stays null when the list is
@@ -46,7 +47,7 @@ public class HostTemplate
 		HostTemplate.msData.Clear();
         // Each record needs sixteen fields in the order read below. Fewer throws
         // IndexOutOfRangeException, and extra fields are ignored.
-        string[] temp = HostTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = HostTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -72,15 +73,15 @@ public class HostTemplate
 			newData.WB = element[5];
 			newData.WT = element[6];
 				// An unparsable number leaves 0 rather than failing.
-				float.TryParse(element[7], out newData.HPScale);
-				float.TryParse(element[8], out newData.mcf_accelerate_sprintForce);
-				float.TryParse(element[9], out newData.mcf_accelerate_duration);
-				float.TryParse(element[10], out newData.mcf_idle_drive_rpm);
-				float.TryParse(element[11], out newData.mcf_accelerate_max_rpm);
-				float.TryParse(element[12], out newData.mcf_max_rpm);
-				float.TryParse(element[13], out newData.mcf_max_motorTorque);
-				float.TryParse(element[14], out newData.mcf_accelerate_max_motorTorque);
-				float.TryParse(element[15], out newData.mcf_max_brakeTorque);
+				float.TryParse(element[7], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.HPScale);
+				float.TryParse(element[8], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_accelerate_sprintForce);
+				float.TryParse(element[9], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_accelerate_duration);
+				float.TryParse(element[10], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_idle_drive_rpm);
+				float.TryParse(element[11], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_accelerate_max_rpm);
+				float.TryParse(element[12], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_max_rpm);
+				float.TryParse(element[13], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_max_motorTorque);
+				float.TryParse(element[14], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_accelerate_max_motorTorque);
+				float.TryParse(element[15], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.mcf_max_brakeTorque);
 
 			// Duplicate keys throw ArgumentException.
 			HostTemplate.msData.Add(newData.key, newData);

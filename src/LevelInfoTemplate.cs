@@ -35,9 +35,9 @@ public class LevelInfoTemplate
 		ConfigManager.Initialize();
 
 		LevelInfoTemplate.msData.Clear();
-        // Each record needs ten fields. A short record, or a trailing "%-%" plus LF, throws
-        // IndexOutOfRangeException.
-        string[] temp = LevelInfoTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        // Each record needs ten fields. A short record throws IndexOutOfRangeException; a
+        // trailing "%-%" plus LF is dropped.
+        string[] temp = LevelInfoTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

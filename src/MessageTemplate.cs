@@ -28,7 +28,7 @@ public class MessageTemplate
 		ConfigManager.Initialize();
 
 		MessageTemplate.msData.Clear();
-        string[] temp = MessageTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = MessageTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Sound clip settings per key.
@@ -31,7 +32,7 @@ public class SoundTemplate
 
 		SoundTemplate.msData.Clear();
         // Each record needs five fields, and a short one throws IndexOutOfRangeException.
-        string[] temp = SoundTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = SoundTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -42,8 +43,8 @@ public class SoundTemplate
 			newData.ClipPath = element[1];
 				// An unparsable Delay or volume becomes 0, so a bad volume entry reads as 0 rather
 				// than raising an error.
-				float.TryParse(element[2], out newData.Delay);
-				float.TryParse(element[3], out newData.volume);
+				float.TryParse(element[2], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.Delay);
+				float.TryParse(element[3], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.volume);
 				// Accepts "true" or "false" in any case. "1", "yes" or an empty field give false.
 				bool.TryParse(element[4], out newData.IsLoop);
 

@@ -32,7 +32,7 @@ public class StoreTemplate
 		StoreTemplate.msData.Clear();
         // Each record has four fields with the weapon list last, and a short record throws
         // IndexOutOfRangeException.
-        string[] temp = StoreTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = StoreTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

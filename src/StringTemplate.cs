@@ -27,7 +27,7 @@ public class StringTemplate
 		ConfigManager.Initialize();
 
 		StringTemplate.msData.Clear();
-        string[] temp = StringTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = StringTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{

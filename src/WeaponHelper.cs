@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Base of every weapon helper. The helper sits on the weapon's trigger zone under the car; its
@@ -87,7 +88,7 @@ public class WeaponHelper : MonoBehaviour
     {
         string[] vs = values.Split(',');
         float ret;
-        float.TryParse(vs[Math.Clamp(level, 1, vs.Length) - 1], out ret);
+        float.TryParse(vs[Math.Clamp(level, 1, vs.Length) - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out ret);
         return ret;
     }
 
@@ -105,7 +106,7 @@ public class WeaponHelper : MonoBehaviour
     public static Vector3 GetVector3(string value)
     {
         string[] vs = value.Split(',');
-        return new Vector3(float.Parse(vs[0]), float.Parse(vs[1]), float.Parse(vs[2]));
+        return new Vector3(float.Parse(vs[0], CultureInfo.InvariantCulture), float.Parse(vs[1], CultureInfo.InvariantCulture), float.Parse(vs[2], CultureInfo.InvariantCulture));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Weapon record. CD, AP, HP, Power and Duration hold one value per level, separated by ",".
@@ -41,7 +42,7 @@ public class WeaponTemplate
 
 		WeaponTemplate.msData.Clear();
         // Each record needs fifteen fields, and a short one throws IndexOutOfRangeException.
-        string[] temp = WeaponTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.None);
+        string[] temp = WeaponTemplate.sCSV.Split(new string[] { "%-%\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for(int i = 0; i < temp.Length; ++i)
 		{
@@ -52,7 +53,7 @@ public class WeaponTemplate
 			newData.Helper = element[1];
 			newData.Icon = element[2];
 			newData.PrefabsName = element[3];
-				float.TryParse(element[4], out newData.ResumeTime);
+				float.TryParse(element[4], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.ResumeTime);
 			newData.Duration = element[5];
 			newData.CD = element[6];
 			newData.AP = element[7];
@@ -62,7 +63,7 @@ public class WeaponTemplate
 			newData.HitEffect = element[11];
 			newData.FireEffect = element[12];
 			newData.FireRotate = element[13];
-				float.TryParse(element[14], out newData.TargetRaidus);
+				float.TryParse(element[14], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.TargetRaidus);
 
 			WeaponTemplate.msData.Add(newData.key, newData);
 		}

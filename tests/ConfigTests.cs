@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -45,11 +46,33 @@ public class ConfigTests : IDisposable
 		Assert.Null(CarStuffTemplate.Tem("F").Weapon);
 	}
 
+	[Fact]
+	public void RecordsMayEndWithTheSeparatorAndDecimalsReadTheSameInEveryLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			ConfigManager.Reset();
+			Assert.Equal(1.5f, CarTemplate.Tem("0003").CharacterFlyOutScale);
+			Assert.Equal(0.6f, AITemplate.Tem("A1").waitScale);
+			Assert.Equal(0.5f, WeaponHelper.GetFloat(WeaponTemplate.Tem("W101").CD, 1));
+			Assert.Equal(0.3f, WeaponHelper.GetVector3(CarStuffTemplate.Tem("1F:1").Trans.Split('_')[0]).y);
+			GlobalTemplate.SetSerializeCsv("Scale%^%0.5%-%\nCarCount%^%3%-%\n");
+			Assert.Equal(0.5f, GlobalTemplate.Tem("Scale").value);
+			Assert.Equal(2, GlobalTemplate.Dic().Count);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
 	[Theory]
 	[InlineData("ja_JP.UTF-8", "パワー")]
 	[InlineData("ko_KR.UTF-8", "파워")]
 	[InlineData("zh_CN.UTF-8", "动力")]
-	[InlineData("zh_TW.UTF-8", "动力")]
+	[InlineData("zh_TW.UTF-8", "動力")]
 	[InlineData("fr_FR.UTF-8", "Power")]
 	public void StringsFollowTheSystemLanguage(string lang, string power)
 	{
@@ -61,7 +84,7 @@ public class ConfigTests : IDisposable
 	[Fact]
 	public void LanguageHookChoosesTheFile()
 	{
-		Environment.SetEnvironmentVariable("LANG", "zh_TW.UTF-8");
+		Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
 		string seen = null;
 		ConfigManager.onLanguageConvert = delegate(string language) { seen = language; return "chinesetraditional"; };
 		ConfigManager.Reset();
