@@ -1599,7 +1599,7 @@ public partial class CarScene : SceneBase
 		AddCar (false);
 		// Browsing set the persisted used car to the located or used index above; this restores
 		// the car the player actually owns as in use, while mSelectIndex keeps the car shown.
-		selectIndex = mTrueUseIndex;
+		CarIndexHelper.SetUsed(mTrueUseIndex);
 	}
 
 	/// <summary>

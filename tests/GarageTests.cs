@@ -139,6 +139,15 @@ public class GarageTests
 		Assert.Equal(1, CarUnlockHelper.GetAdsCount());
 		Assert.Equal(2, CarIndexHelper.GetUsed(false));
 		Assert.True(World.Find("WeaponLayer").activeSelf);
+
+		// A newly opened car shown on entry is the one the exchange unlocks and puts in use.
+		World.NewMap();
+		GameManager.getInstance().NewOpenCarIndex = 2;
+		CarUnlockHelper.SetAdsCount(3);
+		SceneManager.LoadScene("CarScene");
+		Assert.True(World.Find("CGotBtn").activeSelf);
+		World.Click("CGotBtn");
+		Assert.Equal(2, CarIndexHelper.GetUsed(false));
 	}
 
 	[Fact]
