@@ -9,6 +9,8 @@ using System.Collections.Generic;
 public class Weapon_T1_Helper : WeaponHelper
 {
     private Weapon_T1 mWeapon;
+    // Colliders in the zone that opened it; the close waits for the last of them to leave.
+    private int mInsideCount = 0;
     protected override void Init()
     {
         base.Init();
@@ -61,6 +63,7 @@ public class Weapon_T1_Helper : WeaponHelper
         {
             return;
         }
+        mInsideCount++;
         DoOpen();
     }
 
@@ -71,6 +74,10 @@ public class Weapon_T1_Helper : WeaponHelper
             return;
         }
         if (IsHost && other as BoxCollider)
+        {
+            return;
+        }
+        if (--mInsideCount > 0)
         {
             return;
         }
@@ -188,6 +195,11 @@ public class Weapon_T1 : MonoBehaviour
         }
 
         Debug.Log("Exit:" + other.gameObject.name);
+        // Another car leaving keeps the held target.
+        if (other.GetComponentInParent<Car>() != BeAttackedCar)
+        {
+            return;
+        }
         BeAttackedCar = null;
         if (AttackParticle)
         {

@@ -37,12 +37,15 @@ public class Weapon_T100_Helper : WeaponHelper
     }
 
     /// <summary>
-    /// mWeapon exists only after RefreshAttributes has seen ap &gt; 0; before that, this
-    /// dereferences null.
+    /// mWeapon exists only after RefreshAttributes has seen ap &gt; 0; before that, there is no
+    /// attack area to stop.
     /// </summary>
     public override void DisabledHelper()
     {
-        mWeapon.enabled = false;
+        if (mWeapon)
+        {
+            mWeapon.enabled = false;
+        }
         base.DisabledHelper();
     }
 

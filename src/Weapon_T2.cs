@@ -74,9 +74,9 @@ public class Weapon_T2_Helper : WeaponHelper
         {
             return;
         }
-        // Every collider reaching this trigger must have a Car parent, or this throws; dead cars
-        // neither open nor schedule a close.
-        if (other.transform.GetComponentInParent<Car>().die)
+        // Colliders without a Car parent and dead cars neither open nor schedule a close.
+        Car tCar = other.transform.GetComponentInParent<Car>();
+        if (!tCar || tCar.die)
         {
             return;
         }
@@ -93,7 +93,8 @@ public class Weapon_T2_Helper : WeaponHelper
         {
             return;
         }
-        if (other.transform.GetComponentInParent<Car>().die)
+        Car tCar = other.transform.GetComponentInParent<Car>();
+        if (!tCar || tCar.die)
         {
             return;
         }
@@ -200,12 +201,13 @@ public class Weapon_T2_Helper : WeaponHelper
     }
 
     /// <summary>
-    /// Closes at once when the target dies, cancelling any pending delayed close.
+    /// Closes at once when the target dies, cancelling any pending delayed close and stopping
+    /// the hit sound as that close would.
     /// </summary>
     private void AttackCloseCallback()
     {
         CancelInvoke("CloseWeapon");
-        DoClose();
+        CloseWeapon();
     }
 }
 
@@ -231,11 +233,13 @@ public class Weapon_T2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignores box colliders, the own car and dead cars; it locks a target only while Open.
+    /// Ignores box colliders, the own car, other colliders, dead cars and a second car while a
+    /// target is held; it locks a target only while Open.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if (other as BoxCollider || ignoreObjects.Contains(other.gameObject) || other.gameObject.GetComponentInParent<Car>().die)
+        Car tCar = other.gameObject.GetComponentInParent<Car>();
+        if (other as BoxCollider || ignoreObjects.Contains(other.gameObject) || !tCar || tCar.die || BeAttackedCar)
         {
             return;
         }
@@ -265,6 +269,11 @@ public class Weapon_T2 : MonoBehaviour
         }
 
         Debug.Log("Exit:" + other.gameObject.name);
+        // Another car leaving keeps the held target.
+        if (other.GetComponentInParent<Car>() != BeAttackedCar)
+        {
+            return;
+        }
         BeAttackedCar = null;
     }
 

@@ -61,7 +61,8 @@ public class Weapon_T200_Helper : WeaponHelper
 
     private void OnTriggerExit(Collider other)
     {
-        if (other as BoxCollider)
+        // Same filter as on entry, so an AI car leaving cannot close a weapon it could not open.
+        if (!IsHost && other.transform.GetComponentInParent<CarAI>() || other as BoxCollider)
         {
             return;
         }

@@ -121,8 +121,9 @@ public class Weapon_T230_Helper : WeaponHelper
             // straight along +x gives 90.
             float tempAngle = Vector2.SignedAngle(tempPos - Forward, Vector2.up);
             // Eases toward the aim each frame at rate 8 per second rather than snapping; the lerp
-            // factor above 1 on a long frame just snaps.
-            YAixs.localRotation = Quaternion.Lerp(YAixs.localRotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
+            // factor above 1 on a long frame just snaps. The angle is in world space, so it sets the
+            // world rotation whatever way the car faces.
+            YAixs.rotation = Quaternion.Lerp(YAixs.rotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
         }
         else
         {

@@ -49,9 +49,10 @@ public class Weapon_T3 : MonoBehaviour
             return;
         }
 
-        // GetComponentInParent<Car> must find a Car on every non-box collider entering; dead cars
-        // are ignored.
-        if (ignoreObjects.Contains(other.gameObject)||other.gameObject.GetComponentInParent<Car>().die)
+        // Colliders without a Car parent, dead cars and a second car while a target is held are
+        // ignored.
+        Car tCar = other.gameObject.GetComponentInParent<Car>();
+        if (ignoreObjects.Contains(other.gameObject) || !tCar || tCar.die || BeAttackedCar)
         {
             return;
         }
@@ -76,7 +77,8 @@ public class Weapon_T3 : MonoBehaviour
             return;
         }
 
-        if (ignoreObjects.Contains(other.gameObject) || other.gameObject.GetComponentInParent<Car>().die)
+        Car tCar = other.gameObject.GetComponentInParent<Car>();
+        if (ignoreObjects.Contains(other.gameObject) || !tCar || tCar.die)
         {
             return;
         }
@@ -85,6 +87,12 @@ public class Weapon_T3 : MonoBehaviour
         AttackOffAniCallback();
 
         Debug.Log("Exit:" + other.gameObject.name);
+
+        // Another car leaving keeps the held target.
+        if (tCar != BeAttackedCar)
+        {
+            return;
+        }
 
         BeAttackedCar = null;
     }

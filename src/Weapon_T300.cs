@@ -54,10 +54,15 @@ public class Weapon_T300 : MonoBehaviour
                 // Keeps the overflow past CD so hits stay on a steady interval.
                 mUpdateTime -= CD;
 
+                Car tTarget = BeAttackedCar;
                 AttackOnAnimation(() =>
                 {
-                    // Runs later, inside the animation callback; by then BeAttackedCar may have
-                    // been changed or cleared.
+                    // Runs later, inside the animation callback; the hit lands only if the target
+                    // the attack started on is still held, not after it was changed or cleared.
+                    if (BeAttackedCar != tTarget)
+                    {
+                        return;
+                    }
                     BeAttackedCar.BeAttacked(AP, mWeaponHelper, Vector3.zero, string.Empty, true);
 
                     if (BeAttackedCar.die)

@@ -86,7 +86,7 @@ public class Weapon_T3_Helper : WeaponHelper
 
         Car tem = other.GetComponentInParent<Car>();
         // The CarAI check looks only on the collider's own object, not its parents.
-        if (tem.die || (!IsHost && other.GetComponent<CarAI>()))
+        if (!tem || tem.die || (!IsHost && other.GetComponent<CarAI>()))
         {
             return;
         }
@@ -101,7 +101,8 @@ public class Weapon_T3_Helper : WeaponHelper
             return;
         }
 
-        if (other.GetComponentInParent<Car>().die || (!IsHost && other.GetComponent<CarAI>()))
+        Car tem = other.GetComponentInParent<Car>();
+        if (!tem || tem.die || (!IsHost && other.GetComponent<CarAI>()))
         {
             return;
         }
@@ -173,7 +174,7 @@ public class Weapon_T3_Helper : WeaponHelper
     private void AttackCloseCallback()
     {
         CancelInvoke("CloseWeapon");
-        DoClose();
+        CloseWeapon();
     }
 
     public override void DoOpen()

@@ -38,7 +38,9 @@ public class WeaponTests
 		GameWorldMap map = World.NewMap();
 		CarHost car = World.Host(map);
 		CarAI enemy = World.Enemy(map, 0);
+		CarAI other = World.Enemy(map, 0);
 		Engine.Touch(World.Body(enemy), World.Zone(car, "1F:1"));
+		Engine.Touch(World.Body(other), World.Zone(car, "1F:1"));
 		Assert.True(World.Weapon(car, "1F:1").Open);
 		Assert.Equal("attackOn", World.LastTrigger(car, "1F:1"));
 		Engine.Touch(World.Body(enemy), World.Area(car, "1F:1"));
@@ -51,6 +53,9 @@ public class WeaponTests
 
 		Engine.Untouch(World.Body(enemy), World.Area(car, "1F:1"));
 		Engine.Untouch(World.Body(enemy), World.Zone(car, "1F:1"));
+		Engine.Run(1.1f);
+		Assert.True(World.Weapon(car, "1F:1").Open);
+		Engine.Untouch(World.Body(other), World.Zone(car, "1F:1"));
 		Engine.Run(0.9f);
 		Assert.True(World.Weapon(car, "1F:1").Open);
 		Engine.Run(0.2f);
@@ -94,11 +99,19 @@ public class WeaponTests
 		Assert.NotNull(YHUtils.FindGameObjectByName(enemy.gameObject, "hit_02"));
 		Assert.True(SampleSound2D.IsEffectPlaying("2001"));
 
+		CarAI other = World.Enemy(map, -3);
+		Engine.Touch(World.Body(other), World.Area(car, "1L:1"));
+		Engine.Untouch(World.Body(other), World.Area(car, "1L:1"));
+		Engine.Run(0.5f);
+		Assert.Equal(56, enemy.HP);
+		Assert.Equal(80, other.HP);
+
 		enemy.HP = 1;
 		Engine.Run(0.55f);
 		Assert.True(enemy.die);
 		Assert.False(helper.Open);
 		Assert.Equal("readyOff", World.LastTrigger(car, "1L:1"));
+		Assert.False(SampleSound2D.IsEffectPlaying("2001"));
 	}
 
 	[Fact]
@@ -111,7 +124,12 @@ public class WeaponTests
 		Engine.Touch(World.Body(enemy), World.Zone(car, "1L:2"));
 		Engine.Frame();
 		Engine.Touch(World.Body(enemy), World.Area(car, "1L:2"));
+		Collider rock = new GameObject("rock").AddComponent<MeshCollider>();
+		Engine.Touch(rock, World.Zone(car, "1L:2"));
+		Engine.Touch(rock, World.Area(car, "1L:2"));
 		Engine.Run(0.55f);
+		Engine.Untouch(rock, World.Area(car, "1L:2"));
+		Engine.Untouch(rock, World.Zone(car, "1L:2"));
 		Assert.Equal(66, enemy.HP);
 		GameObject fire = YHUtils.FindGameObjectByName(YHUtils.FindGameObjectByName(World.Weapon(car, "1L:2").WeaponObj, "FirePos01"), "fire_02");
 		Assert.Equal(270, fire.transform.localRotation.eulerAngles.y, 1);
@@ -139,6 +157,15 @@ public class WeaponTests
 		Engine.Untouch(World.Body(enemy), area);
 		Engine.Touch(World.Body(enemy), area);
 		Assert.Equal(20, enemy.HP);
+
+		CarStuffTemplate info = CarStuffTemplate.Tem("2F:2");
+		string ap = info.Weapon.AP;
+		info.Weapon.AP = "0";
+		WeaponHelper idle = WeaponHelper.Create(enemy, info, 1);
+		info.Weapon.AP = ap;
+		Assert.False(idle.Open);
+		idle.DisabledHelper();
+		Assert.False(idle.enabled);
 	}
 
 	[Fact]
@@ -174,11 +201,12 @@ public class WeaponTests
 		CarHost car = World.Host(map);
 		CarAI enemy = World.Enemy(map, 5);
 		CarAI far = World.Enemy(map, -30);
+		car.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Engine.Touch(World.Body(enemy), World.Zone(car, "1T:1"));
 		Engine.Run(1.1f);
 		Assert.Equal(72, enemy.HP);
 		Assert.Equal(80, far.HP);
-		Assert.Equal(90, World.Weapon(car, "1T:1").WeaponObj.transform.localRotation.eulerAngles.y, 1);
+		Assert.Equal(90, World.Weapon(car, "1T:1").WeaponObj.transform.rotation.eulerAngles.y, 1);
 		Engine.Untouch(World.Body(enemy), World.Zone(car, "1T:1"));
 		Engine.Run(2);
 		Assert.Equal(72, enemy.HP);
@@ -204,6 +232,14 @@ public class WeaponTests
 		Assert.Equal(40, enemy.HP);
 		helper.WeaponObj.SendMessage("OnAttackEvent");
 		Assert.Equal(40, enemy.HP);
+
+		// An attack started on one car does not land on the car that took its place.
+		CarAI other = World.Enemy(map, 0);
+		Engine.Run(2);
+		Engine.Untouch(World.Body(enemy), World.Zone(car, "1T:2"));
+		Engine.Touch(World.Body(other), World.Zone(car, "1T:2"));
+		helper.WeaponObj.SendMessage("OnAttackEvent");
+		Assert.Equal(80, other.HP);
 	}
 
 	[Fact]
@@ -230,5 +266,11 @@ public class WeaponTests
 		Engine.Touch(World.Body(car), World.Area(enemy, "2L:1"));
 		Engine.Run(0.55f);
 		Assert.Equal(130, car.HP);
+
+		Collider zone = WeaponHelper.Create(enemy, CarStuffTemplate.Tem("2R:3"), 1).GetComponent<Collider>();
+		Engine.Touch(World.Body(car), zone);
+		Engine.Touch(World.Body(other), zone);
+		Engine.Untouch(World.Body(other), zone);
+		Assert.True(zone.GetComponent<WeaponHelper>().Open);
 	}
 }
