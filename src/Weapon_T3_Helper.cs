@@ -70,6 +70,8 @@ public class Weapon_T3_Helper : WeaponHelper
     public override void DisabledHelper()
     {
         mWeapon.enabled = false;
+        // The host's looping hit sound stops with its weapon, as in CloseWeapon.
+        SampleSound2D.StopEffect(WeaponSound.HitEffect);
         base.DisabledHelper();
     }
 

@@ -137,6 +137,11 @@ public class WeaponTests
 		enemy.transform.position = new Vector3(3, 0, 0);
 		Engine.Run(0.5f);
 		Assert.Equal(90, fire.transform.parent.GetChild(1).localRotation.eulerAngles.y, 1);
+
+		// The player's death stops its looping hit sound.
+		Assert.True(SampleSound2D.IsEffectPlaying("2001"));
+		car.BeAttacked(999, null, Vector3.zero, string.Empty, false);
+		Assert.False(SampleSound2D.IsEffectPlaying("2001"));
 	}
 
 	[Fact]
