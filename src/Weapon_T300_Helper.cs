@@ -84,14 +84,14 @@ public class Weapon_T300_Helper : WeaponHelper
     }
 
     /// <summary>
-    /// The attack clip's animation event, handed on from the model; the hit lands only if the
-    /// target is still held.
+    /// The attack clip's animation event, handed on from the model; the callback lands the hit
+    /// only if the target the attack started on is still held.
     /// </summary>
     public void AttackEvent()
     {
         System.Action callback = mAttackCallback;
         mAttackCallback = null;
-        if (callback != null && mWeapon.BeAttackedCar)
+        if (callback != null)
         {
             callback();
         }
