@@ -131,19 +131,19 @@ public partial class CarScene : SceneBase
 		}
 
 		ccHPUpIcon.SetActive(false);
-		EquipedHP = mCar.HP;
-		ccHPCountLabel_Text.text = IsOpenCar ? EquipedHP.ToString() : "???";
+		EquippedHP = mCar.HP;
+		ccHPCountLabel_Text.text = IsOpenCar ? EquippedHP.ToString() : "???";
 		ccHPUpPro_Image.fillAmount = 0f;
-		// Integer division would truncate this, so EquipedHP and AttributeMaxHP are assumed to be
+		// Integer division would truncate this, so EquippedHP and AttributeMaxHP are assumed to be
 		// floats. The fill runs from 0 to 1 only while HP stays within the maximum.
-		ccHPCurPro_Image.fillAmount = EquipedHP / AttributeMaxHP;
+		ccHPCurPro_Image.fillAmount = EquippedHP / AttributeMaxHP;
 		ccHPDownPro_Image.fillAmount = 0;
 
 		ccGSUpIcon.SetActive(false);
-		EquipedPower = mCar.Power;
-		ccGSCountLabel_Text.text = IsOpenCar ? EquipedPower.ToString() : "???";
+		EquippedPower = mCar.Power;
+		ccGSCountLabel_Text.text = IsOpenCar ? EquippedPower.ToString() : "???";
 		ccGSUpPro_Image.fillAmount = 0f;
-		ccGSCurPro_Image.fillAmount = EquipedPower / AttributeMaxPower;
+		ccGSCurPro_Image.fillAmount = EquippedPower / AttributeMaxPower;
 		ccGSDownPro_Image.fillAmount = 0;
 	}
 
@@ -154,27 +154,27 @@ public partial class CarScene : SceneBase
 
 		// A higher value draws the up bar to the new value over the current one. A lower value
 		// shrinks the current bar and shows the old value as the down bar.
-		if (newHP > EquipedHP)
+		if (newHP > EquippedHP)
 		{
 			ccHPUpIcon.SetActive(true);
 			ccHPUpIcon_Image.sprite = UGUIAtlas.GetSprite(UGUIAtlas.AtlasType.Game, "store_attribute_up");
 			ccHPUpPro_Image.fillAmount = newHP / AttributeMaxHP;
-			ccHPCurPro_Image.fillAmount = EquipedHP / AttributeMaxHP;
+			ccHPCurPro_Image.fillAmount = EquippedHP / AttributeMaxHP;
 			ccHPDownPro_Image.fillAmount = 0;
 		}
-		else if (newHP < EquipedHP)
+		else if (newHP < EquippedHP)
 		{
 			ccHPUpIcon.SetActive(true);
 			ccHPUpIcon_Image.sprite = UGUIAtlas.GetSprite(UGUIAtlas.AtlasType.Game, "store_attribute_down");
 			ccHPUpPro_Image.fillAmount = 0;
 			ccHPCurPro_Image.fillAmount = newHP / AttributeMaxHP;
-			ccHPDownPro_Image.fillAmount = EquipedHP / AttributeMaxHP;
+			ccHPDownPro_Image.fillAmount = EquippedHP / AttributeMaxHP;
 		}
 		else
 		{
 			ccHPUpIcon.SetActive(false);
 			ccHPUpPro_Image.fillAmount = 0f;
-			ccHPCurPro_Image.fillAmount = EquipedHP / AttributeMaxHP;
+			ccHPCurPro_Image.fillAmount = EquippedHP / AttributeMaxHP;
 			ccHPDownPro_Image.fillAmount = 0;
 		}
 
@@ -183,27 +183,27 @@ public partial class CarScene : SceneBase
 		//power
 		float newPower = mCar.Power;
 
-		if (newPower > EquipedPower)
+		if (newPower > EquippedPower)
 		{
 			ccGSUpIcon.SetActive(true);
 			ccGSUpIcon_Image.sprite = UGUIAtlas.GetSprite(UGUIAtlas.AtlasType.Game, "store_attribute_up");
 			ccGSUpPro_Image.fillAmount = newPower / AttributeMaxPower;
-			ccGSCurPro_Image.fillAmount = EquipedPower / AttributeMaxPower;
+			ccGSCurPro_Image.fillAmount = EquippedPower / AttributeMaxPower;
 			ccGSDownPro_Image.fillAmount = 0;
 		}
-		else if (newPower < EquipedPower)
+		else if (newPower < EquippedPower)
 		{
 			ccGSUpIcon.SetActive(true);
 			ccGSUpIcon_Image.sprite = UGUIAtlas.GetSprite(UGUIAtlas.AtlasType.Game, "store_attribute_down");
 			ccGSUpPro_Image.fillAmount = 0;
 			ccGSCurPro_Image.fillAmount = newPower / AttributeMaxPower;
-			ccGSDownPro_Image.fillAmount = EquipedPower / AttributeMaxPower;
+			ccGSDownPro_Image.fillAmount = EquippedPower / AttributeMaxPower;
 		}
 		else
 		{
 			ccGSUpIcon.SetActive(false);
 			ccGSUpPro_Image.fillAmount = 0f;
-			ccGSCurPro_Image.fillAmount = EquipedPower / AttributeMaxPower;
+			ccGSCurPro_Image.fillAmount = EquippedPower / AttributeMaxPower;
 			ccGSDownPro_Image.fillAmount = 0;
 		}
 

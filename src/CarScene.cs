@@ -127,8 +127,8 @@ public partial class CarScene : SceneBase
 	private Vector3 CarRootPosition;
 	private float AttributeMaxHP;
 	private float AttributeMaxPower;
-	private float EquipedHP;
-	private float EquipedPower;
+	private float EquippedHP;
+	private float EquippedPower;
 	private float mLastTouchScreenPosX;
 	private GameObject LeftArrow;
 	private GameObject RightArrow;
@@ -1549,22 +1549,22 @@ public partial class CarScene : SceneBase
 		{
 			ccFRScrollView_ScrollRectSwapperGrid.Add(item, true);
 		}
-		// The cell factory is hooked after the data is added and before ExcuteUpdate, so cells
+		// The cell factory is hooked after the data is added and before ExecuteUpdate, so cells
 		// created by the update register in FRItems/LRItems/TItems.
 		ccFRScrollView_ScrollRectSwapperGrid.onCreateCellItem += CreateFRItem;
-		ccFRScrollView_ScrollRectSwapperGrid.ExcuteUpdate ();
+		ccFRScrollView_ScrollRectSwapperGrid.ExecuteUpdate ();
 		foreach (WInfo item in ItemManager.Instance.wlrInfos)
 		{
 			ccLRScrollView_ScrollRectSwapperGrid.Add(item, true);
 		}
 		ccLRScrollView_ScrollRectSwapperGrid.onCreateCellItem += CreateLRItem;
-		ccLRScrollView_ScrollRectSwapperGrid.ExcuteUpdate ();
+		ccLRScrollView_ScrollRectSwapperGrid.ExecuteUpdate ();
 		foreach (WInfo item in ItemManager.Instance.wtInfos)
 		{
 			ccTScrollView_ScrollRectSwapperGrid.Add(item, true);
 		}
 		ccTScrollView_ScrollRectSwapperGrid.onCreateCellItem += CreateTItem;
-		ccTScrollView_ScrollRectSwapperGrid.ExcuteUpdate ();
+		ccTScrollView_ScrollRectSwapperGrid.ExecuteUpdate ();
 
 		// Read before selectIndex is touched, because the setter writes the used index and would
 		// overwrite this value.
@@ -1662,8 +1662,8 @@ public partial class CarScene : SceneBase
 	private GameObject CreateFRItem()
 	{
 		WeaponItem tItem = WeaponItem.Create (this);
-		tItem.SelecteCallback += OnWeaponItemSelected;
-		tItem.EquipCallback += OnWeaponItemEquiped;
+		tItem.SelectCallback += OnWeaponItemSelected;
+		tItem.EquipCallback += OnWeaponItemEquipped;
 		tItem.LevelUpCallback += WeaponLevelUpCallback;
 		FRItems.Add (tItem);
 		return tItem.gameObject;
@@ -1672,8 +1672,8 @@ public partial class CarScene : SceneBase
 	private GameObject CreateLRItem()
 	{
 		WeaponItem tItem = WeaponItem.Create (this);
-		tItem.SelecteCallback += OnWeaponItemSelected;
-		tItem.EquipCallback += OnWeaponItemEquiped;
+		tItem.SelectCallback += OnWeaponItemSelected;
+		tItem.EquipCallback += OnWeaponItemEquipped;
 		tItem.LevelUpCallback += WeaponLevelUpCallback;
 		LRItems.Add (tItem);
 		return tItem.gameObject;
@@ -1682,8 +1682,8 @@ public partial class CarScene : SceneBase
 	private GameObject CreateTItem()
 	{
 		WeaponItem tItem = WeaponItem.Create (this);
-		tItem.SelecteCallback += OnWeaponItemSelected;
-		tItem.EquipCallback += OnWeaponItemEquiped;
+		tItem.SelectCallback += OnWeaponItemSelected;
+		tItem.EquipCallback += OnWeaponItemEquipped;
 		tItem.LevelUpCallback += WeaponLevelUpCallback;
 		TItems.Add (tItem);
 		return tItem.gameObject;
@@ -1841,7 +1841,7 @@ public partial class CarScene : SceneBase
 	/// Persists the choice, refreshes the previously equipped item before replacing it so it drops
 	/// its equipped look, then the new one.
 	/// </summary>
-	private void OnWeaponItemEquiped(WeaponItem item, string type)
+	private void OnWeaponItemEquipped(WeaponItem item, string type)
 	{
 		if (type == "FR")
 		{

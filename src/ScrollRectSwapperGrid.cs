@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A scrolling list: ExcuteUpdate creates a cell (with onCreateCellItem) for each item added, under
+/// A scrolling list: ExecuteUpdate creates a cell (with onCreateCellItem) for each item added, under
 /// this object, and hands the cell its item (SetData on the cell's behaviours).
 /// </summary>
 public class ScrollRectSwapperGrid : MonoBehaviour
@@ -26,7 +26,7 @@ public class ScrollRectSwapperGrid : MonoBehaviour
         }
     }
 
-    public void ExcuteUpdate()
+    public void ExecuteUpdate()
     {
         for (; mCellCount < mItems.Count; mCellCount++)
         {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class WeaponItem : MonoBehaviour
 {
-    public System.Action<WeaponItem, string> SelecteCallback;
+    public System.Action<WeaponItem, string> SelectCallback;
     public System.Action<WeaponItem, string> EquipCallback;
     public System.Action<WeaponItem, string> LevelUpCallback;
     public string mType;
@@ -87,7 +87,7 @@ public class WeaponItem : MonoBehaviour
     {
         if (!mSelected)
         {
-            SelecteCallback(this, mType);
+            SelectCallback(this, mType);
         }
     }
 

@@ -20,7 +20,7 @@ public class WeaponTemplate
     public string HitEffect;
     public string FireEffect;
     public string FireRotate;
-    public float TargetRaidus;
+    public float TargetRadius;
 
 	protected static Dictionary< string, WeaponTemplate > msData = new Dictionary< string, WeaponTemplate >();
 
@@ -63,7 +63,7 @@ public class WeaponTemplate
 			newData.HitEffect = element[11];
 			newData.FireEffect = element[12];
 			newData.FireRotate = element[13];
-				float.TryParse(element[14], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.TargetRaidus);
+				float.TryParse(element[14], NumberStyles.Float, CultureInfo.InvariantCulture, out newData.TargetRadius);
 
 			WeaponTemplate.msData.Add(newData.key, newData);
 		}

@@ -10,7 +10,7 @@ public class Weapon_T230_Helper : WeaponHelper
 
     private Transform FirePos;
 
-    private Transform YAixs;
+    private Transform YAxis;
 
     private float TargetRadius = 100;
 
@@ -23,8 +23,8 @@ public class Weapon_T230_Helper : WeaponHelper
 
         // The whole model root is the turning part, so rotating it also turns FirePos and the
         // attack area.
-        YAixs = WeaponObj.transform;
-        TargetRadius = mTemplate.TargetRaidus;
+        YAxis = WeaponObj.transform;
+        TargetRadius = mTemplate.TargetRadius;
 
         FirePos = YHUtils.FindGameObjectByName(WeaponObj, "FirePos").transform;
 
@@ -88,17 +88,17 @@ public class Weapon_T230_Helper : WeaponHelper
         Transform tem = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, FirePos, 2);
         tem.localRotation = Quaternion.Euler(GetVector3(mTemplate.FireRotate));
 
-        Vector3 start = YAixs.position;
+        Vector3 start = YAxis.position;
         // Aims one unit above the target's origin; only the CarBody layer within TargetRadius
         // counts, and a miss shows the muzzle effect but no hit effect.
         Vector3 dir = mWeapon.BeAttackedCar.transform.position + Vector3.up - start;
-        RaycastHit hitInfor;
-        if (Physics.Raycast(start, dir, out hitInfor, TargetRadius, LayerMask.GetMask("CarBody")))
+        RaycastHit hitInfo;
+        if (Physics.Raycast(start, dir, out hitInfo, TargetRadius, LayerMask.GetMask("CarBody")))
         {
-            Debug.Log(hitInfor.transform.name);
+            Debug.Log(hitInfo.transform.name);
 
             Transform effect = GameManager.getInstance().PlayITOEffect(mTemplate.HitEffect, mWeapon.BeAttackedCar.transform, 2);
-            effect.position = hitInfor.point;
+            effect.position = hitInfo.point;
         }
     }
 
@@ -108,14 +108,14 @@ public class Weapon_T230_Helper : WeaponHelper
         {
             // Re-queried every frame so the target always follows the nearest car; null clears the
             // target and stops firing.
-            Car target = mGameWorldMap.GetHostTarget(YAixs.position, TargetRadius);
+            Car target = mGameWorldMap.GetHostTarget(YAxis.position, TargetRadius);
             mWeapon.BeAttackedCar = target;
             if (!target)
             {
                 return;
             }
 
-            Vector2 Forward = new Vector2(YAixs.position.x, YAixs.position.z);
+            Vector2 Forward = new Vector2(YAxis.position.x, YAxis.position.z);
             Vector2 tempPos = new Vector2(target.transform.position.x, target.transform.position.z);
             // Angle on the x–z plane from the target direction to +z; for example a target
             // straight along +x gives 90.
@@ -123,7 +123,7 @@ public class Weapon_T230_Helper : WeaponHelper
             // Eases toward the aim each frame at rate 8 per second rather than snapping; the lerp
             // factor above 1 on a long frame just snaps. The angle is in world space, so it sets the
             // world rotation whatever way the car faces.
-            YAixs.rotation = Quaternion.Lerp(YAixs.rotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
+            YAxis.rotation = Quaternion.Lerp(YAxis.rotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
         }
         else
         {

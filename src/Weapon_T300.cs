@@ -16,7 +16,7 @@ public class Weapon_T300 : MonoBehaviour
 
     public float AP;
 
-    private float AddtionTime;
+    private float AdditionTime;
 
     public AttackDelegate AttackOnAnimation;
 
@@ -37,9 +37,9 @@ public class Weapon_T300 : MonoBehaviour
         ignoreObjects.Add(obj);
     }
 
-    public void SetAddtionTime(float t)
+    public void SetAdditionTime(float t)
     {
-        AddtionTime = t;
+        AdditionTime = t;
         // Sets the timer ahead by t, so the first attack comes t seconds sooner than a full CD.
         mUpdateTime = t;
     }

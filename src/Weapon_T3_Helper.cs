@@ -154,12 +154,12 @@ public class Weapon_T3_Helper : WeaponHelper
         // the target's transform.
         Ray ray = new Ray(FirePoss[0].position,
             Dir? new Vector3(-1,0, 0) :new Vector3(1,0, 0));
-        RaycastHit hitInfor;
-        if (Physics.Raycast(ray, out hitInfor, 10, LayerMask.GetMask("CarBody")))
+        RaycastHit hitInfo;
+        if (Physics.Raycast(ray, out hitInfo, 10, LayerMask.GetMask("CarBody")))
         {
-            Debug.Log(hitInfor.transform.name);
+            Debug.Log(hitInfo.transform.name);
 
-            effect.position = hitInfor.point;
+            effect.position = hitInfo.point;
         }
     }
 
