@@ -102,13 +102,13 @@ public partial class CarScene : SceneBase
 		if (action)
 		{
 			DOTween.Kill("AttributeLayerAction");
-			Sequence mSequence = DOTween.Sequence();
-			mSequence.SetId("AttributeLayerAction");
-			mSequence.Append(ccAttributeLayer_RectTransform.DOAnchorPos(new Vector2(-225f, -335f), 0.25f).SetEase(Ease.OutSine));
+			Sequence tSequence = DOTween.Sequence();
+			tSequence.SetId("AttributeLayerAction");
+			tSequence.Append(ccAttributeLayer_RectTransform.DOAnchorPos(new Vector2(-225f, -335f), 0.25f).SetEase(Ease.OutSine));
 			// The attribute values are refreshed at the midpoint, while the layer is slid out, so
 			// the new numbers appear as it slides back in.
-			mSequence.AppendCallback(ReinitAttributeLayer);
-			mSequence.Append(ccAttributeLayer_RectTransform.DOAnchorPos(new Vector2(0f, -335f), 0.25f).SetEase(Ease.OutSine));
+			tSequence.AppendCallback(ReinitAttributeLayer);
+			tSequence.Append(ccAttributeLayer_RectTransform.DOAnchorPos(new Vector2(0f, -335f), 0.25f).SetEase(Ease.OutSine));
 		}
 		else
 		{
@@ -120,14 +120,14 @@ public partial class CarScene : SceneBase
 	{
 		int star = mHostTemplate.car.Star;
 
-		GameObject mItem = null;
+		GameObject tStar = null;
 
 		// Five star slots are fixed. Stars 1 to Star are shown and the rest are hidden, so a Star
 		// above 5 still shows five.
 		for (int i = 0; i < 5; i++)
 		{
-			mItem = YHUtils.FindGameObjectByName(ccStarLayer, string.Format("Star{0}", i + 1));
-			mItem.SetActive(star > i);
+			tStar = YHUtils.FindGameObjectByName(ccStarLayer, string.Format("Star{0}", i + 1));
+			tStar.SetActive(star > i);
 		}
 
 		ccHPUpIcon.SetActive(false);
@@ -302,19 +302,19 @@ public partial class CarScene : SceneBase
 	{
 		RefreshCurrencyCount();
 
-		foreach (WeaponItem mItem in FRItems)
+		foreach (WeaponItem item in FRItems)
 		{
-			mItem.RefreshItem();
+			item.RefreshItem();
 		}
 
-		foreach (WeaponItem mItem in LRItems)
+		foreach (WeaponItem item in LRItems)
 		{
-			mItem.RefreshItem();
+			item.RefreshItem();
 		}
 
-		foreach (WeaponItem mItem in TItems)
+		foreach (WeaponItem item in TItems)
 		{
-			mItem.RefreshItem();
+			item.RefreshItem();
 		}
 	}
 

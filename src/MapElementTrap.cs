@@ -58,13 +58,13 @@ public class MapElementTrap : MapElement
             // On a solid hit the trap itself is thrown: it copies the car's velocity, then gets an
             // upward and forward velocity change at a point fixed in the 3D root's space. This
             // needs Rigidbodies on both trap and car.
-            Rigidbody ri = car.GetComponent<Rigidbody>();
-            Rigidbody r = GetComponent<Rigidbody>();
-            r.drag = 0.3f;
-            r.mass = 200;
-            r.interpolation = RigidbodyInterpolation.Interpolate;
-            r.velocity = ri.velocity;
-            r.AddForceAtPosition(new Vector3(0, 9, 3), GameManager.getInstance().RootParent3D.localToWorldMatrix.MultiplyPoint(new Vector3(0, 0.3f, -1.5f)), ForceMode.VelocityChange);
+            Rigidbody carRigidbody = car.GetComponent<Rigidbody>();
+            Rigidbody trapRigidbody = GetComponent<Rigidbody>();
+            trapRigidbody.drag = 0.3f;
+            trapRigidbody.mass = 200;
+            trapRigidbody.interpolation = RigidbodyInterpolation.Interpolate;
+            trapRigidbody.velocity = carRigidbody.velocity;
+            trapRigidbody.AddForceAtPosition(new Vector3(0, 9, 3), GameManager.getInstance().RootParent3D.localToWorldMatrix.MultiplyPoint(new Vector3(0, 0.3f, -1.5f)), ForceMode.VelocityChange);
         }
     }
 

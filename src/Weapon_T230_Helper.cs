@@ -85,8 +85,8 @@ public class Weapon_T230_Helper : WeaponHelper
 
     private void AttackEffectCallback()
     {
-        Transform tem = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, FirePos, 2);
-        tem.localRotation = Quaternion.Euler(GetVector3(mTemplate.FireRotate));
+        Transform effTF = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, FirePos, 2);
+        effTF.localRotation = Quaternion.Euler(GetVector3(mTemplate.FireRotate));
 
         Vector3 start = YAxis.position;
         // Aims one unit above the target's origin; only the CarBody layer within TargetRadius
@@ -115,15 +115,15 @@ public class Weapon_T230_Helper : WeaponHelper
                 return;
             }
 
-            Vector2 Forward = new Vector2(YAxis.position.x, YAxis.position.z);
-            Vector2 tempPos = new Vector2(target.transform.position.x, target.transform.position.z);
+            Vector2 selfPos = new Vector2(YAxis.position.x, YAxis.position.z);
+            Vector2 targetPos = new Vector2(target.transform.position.x, target.transform.position.z);
             // Angle on the x–z plane from the target direction to +z; for example a target
             // straight along +x gives 90.
-            float tempAngle = Vector2.SignedAngle(tempPos - Forward, Vector2.up);
+            float targetAngle = Vector2.SignedAngle(targetPos - selfPos, Vector2.up);
             // Eases toward the aim each frame at rate 8 per second rather than snapping; the lerp
             // factor above 1 on a long frame just snaps. The angle is in world space, so it sets the
             // world rotation whatever way the car faces.
-            YAxis.rotation = Quaternion.Lerp(YAxis.rotation, Quaternion.Euler(0, tempAngle, 0), Time.deltaTime * 8);
+            YAxis.rotation = Quaternion.Lerp(YAxis.rotation, Quaternion.Euler(0, targetAngle, 0), Time.deltaTime * 8);
         }
         else
         {

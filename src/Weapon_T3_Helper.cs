@@ -20,24 +20,24 @@ public class Weapon_T3_Helper : WeaponHelper
         WeaponObj = YHUtils.Instantiate(mTemplate.PrefabsName, mSelfTrans.parent);
         WeaponAni = WeaponObj.GetComponent<Animator>();
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
-        Transform temPos = null;
+        Transform firePos = null;
         // Looks for FirePos01 to FirePos03; missing ones are skipped, but at least one must exist
         // because the ray starts from the first.
         for (int i = 0; i < 3; i++)
         {
-            temPos = YHUtils.FindComponent<Transform>(WeaponObj, string.Format("FirePos{0:D2}",i+1));
-            if (temPos)
+            firePos = YHUtils.FindComponent<Transform>(WeaponObj, string.Format("FirePos{0:D2}",i+1));
+            if (firePos)
             {
-                FirePoss.Add(temPos);                
+                FirePoss.Add(firePos);                
             }
         }
 
         // FireRotate must give at least two vectors: index 0 for a target on the left, index 1 for
         // the right.
-        string[] tems = mTemplate.FireRotate.Split('_');
-        for (int i = 0; i < tems.Length; i++)
+        string[] rotates = mTemplate.FireRotate.Split('_');
+        for (int i = 0; i < rotates.Length; i++)
         {
-            FireRotates.Add(GetVector3(tems[i]));
+            FireRotates.Add(GetVector3(rotates[i]));
         }
 
         string transform = mCarStuffInfo.Trans;
@@ -86,9 +86,9 @@ public class Weapon_T3_Helper : WeaponHelper
             return;
         }
 
-        Car tem = other.GetComponentInParent<Car>();
+        Car tCar = other.GetComponentInParent<Car>();
         // The CarAI check looks only on the collider's own object, not its parents.
-        if (!tem || tem.die || (!IsHost && other.GetComponent<CarAI>()))
+        if (!tCar || tCar.die || (!IsHost && other.GetComponent<CarAI>()))
         {
             return;
         }
@@ -103,8 +103,8 @@ public class Weapon_T3_Helper : WeaponHelper
             return;
         }
 
-        Car tem = other.GetComponentInParent<Car>();
-        if (!tem || tem.die || (!IsHost && other.GetComponent<CarAI>()))
+        Car tCar = other.GetComponentInParent<Car>();
+        if (!tCar || tCar.die || (!IsHost && other.GetComponent<CarAI>()))
         {
             return;
         }
@@ -128,7 +128,7 @@ public class Weapon_T3_Helper : WeaponHelper
         float HostX = IsHost ? mHost.transform.position.x : mCarTrans.position.x;
         // True when the target is at a lower x than the attacking car; this picks the flame
         // rotation and the ray direction.
-        bool Dir = HostX > mWeapon.BeAttackedCar.transform.position.x;
+        bool isLeft = HostX > mWeapon.BeAttackedCar.transform.position.x;
 
         if (IsHost)
         {
@@ -141,11 +141,11 @@ public class Weapon_T3_Helper : WeaponHelper
             }
         }
 
-        Transform tem = null;
+        Transform effTF = null;
         foreach (var item in FirePoss)
         {
-            tem = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, item, 2);
-            tem.localRotation = Quaternion.Euler(Dir ? FireRotates[0] : FireRotates[1]);
+            effTF = GameManager.getInstance().PlayITOEffect(mTemplate.FireEffect, item, 2);
+            effTF.localRotation = Quaternion.Euler(isLeft ? FireRotates[0] : FireRotates[1]);
         }
 
         Transform effect = GameManager.getInstance().PlayITOEffect(mTemplate.HitEffect, mWeapon.BeAttackedCar.transform, 2);
@@ -153,7 +153,7 @@ public class Weapon_T3_Helper : WeaponHelper
         // Straight sideways ray of length 10 toward the target; on a miss the hit effect stays at
         // the target's transform.
         Ray ray = new Ray(FirePoss[0].position,
-            Dir? new Vector3(-1,0, 0) :new Vector3(1,0, 0));
+            isLeft? new Vector3(-1,0, 0) :new Vector3(1,0, 0));
         RaycastHit hitInfo;
         if (Physics.Raycast(ray, out hitInfo, 10, LayerMask.GetMask("CarBody")))
         {
