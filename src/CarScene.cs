@@ -2045,8 +2045,7 @@ public partial class CarScene : SceneBase
 					ccGotLabel.SetActive (false);
 					ccCUnlockAdsLabel.SetActive (true);
 					ccCUnlockAdsLabel_Text.text = string.Format(StringTemplate.Tem ("@2014").text, (AdsNeedCount - AdsGotCount));
-					var tTemplate = GlobalTemplate.Tem ("AdsPrice");
-					int tPrice = (int)tTemplate.value;
+					int tPrice = (int)GlobalTemplate.Tem ("AdsPrice").value;
 					// The price is per missing ad, e.g. AdsPrice 10 with 5 needed and 2 earned
 					// gives 10 * 3 = 30 diamonds.
 					DiamondCost = tPrice * (AdsNeedCount - AdsGotCount);
@@ -2063,8 +2062,7 @@ public partial class CarScene : SceneBase
 	/// </summary>
 	private void OnCDiamondBtnClicked()
 	{
-		int tDiamond = GameManager.getInstance ().GetDiamondCount ();
-		if (tDiamond >= DiamondCost)
+		if (GameManager.getInstance ().GetDiamondCount () >= DiamondCost)
 		{
 			// Restores the located car before unlocking, since OnCGotBtnClicked uses selectIndex
 			// as the new car in use.

@@ -17,18 +17,15 @@ public class Weapon_T100_Helper : WeaponHelper
         WeaponAni = WeaponObj.GetComponent<Animator>();
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
 
-        string Trans = mCarStuffInfo.Trans;
-        string Zone = mCarStuffInfo.Zone;
-
         ResumeTime = mTemplate.ResumeTime;
         Duration = GetFloat(mTemplate.Duration, WeaponLevel);
 
-        string[] ts = Trans.Split('_');
+        string[] ts = mCarStuffInfo.Trans.Split('_');
         WeaponObj.transform.localPosition = GetVector3(ts[0]);
         WeaponObj.transform.localRotation = Quaternion.Euler(GetVector3(ts[1]));
         WeaponObj.transform.localScale = GetVector3(ts[2]);
 
-        string[] zs = Zone.Split('_');
+        string[] zs = mCarStuffInfo.Zone.Split('_');
         mSelfTrans.localPosition = GetVector3(zs[0]);
         mSelfTrans.localRotation = Quaternion.Euler(GetVector3(zs[1]));
         mSelfTrans.localScale = GetVector3(zs[2]);

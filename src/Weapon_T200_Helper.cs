@@ -17,21 +17,19 @@ public class Weapon_T200_Helper : WeaponHelper
         WeaponAni = WeaponObj.GetComponent<Animator>();
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
 
-        string transform = mCarStuffInfo.Trans;
-        string zone = mCarStuffInfo.Zone;
         ResumeTime = mTemplate.ResumeTime;
         Duration = GetFloat(mTemplate.Duration, WeaponLevel);
         {
             // Trans holds position, Euler rotation and scale joined by underscores; fewer than
             // three parts throws here.
-            string[] tem = transform.Split('_');
+            string[] tem = mCarStuffInfo.Trans.Split('_');
             WeaponObj.transform.localPosition = GetVector3(tem[0]);
             WeaponObj.transform.localRotation = Quaternion.Euler(GetVector3(tem[1]));
             WeaponObj.transform.localScale = GetVector3(tem[2]);
         }
         {
             // Zone uses the same three-part layout but places this helper's own trigger zone.
-            string[] tem = zone.Split('_');
+            string[] tem = mCarStuffInfo.Zone.Split('_');
             mSelfTrans.localPosition = GetVector3(tem[0]);
             mSelfTrans.localRotation = Quaternion.Euler(GetVector3(tem[1]));
             mSelfTrans.localScale = GetVector3(tem[2]);

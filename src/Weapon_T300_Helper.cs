@@ -19,18 +19,16 @@ public class Weapon_T300_Helper : WeaponHelper
         WeaponSound = WeaponObj.GetComponent<WeaponSoundEffect>();
         WeaponObj.AddComponent<Weapon_T300_Event>().mHelper = this;
 
-        string transform = mCarStuffInfo.Trans;
-        string zone = mCarStuffInfo.Zone;
         ResumeTime = mTemplate.ResumeTime;
         Duration = GetFloat(mTemplate.Duration, WeaponLevel);
         {
-            string[] tem = transform.Split('_');
+            string[] tem = mCarStuffInfo.Trans.Split('_');
             WeaponObj.transform.localPosition = GetVector3(tem[0]);
             WeaponObj.transform.localRotation = Quaternion.Euler(GetVector3(tem[1]));
             WeaponObj.transform.localScale = GetVector3(tem[2]);
         }
         {
-            string[] tem = zone.Split('_');
+            string[] tem = mCarStuffInfo.Zone.Split('_');
             mSelfTrans.localPosition = GetVector3(tem[0]);
             mSelfTrans.localRotation = Quaternion.Euler(GetVector3(tem[1]));
             mSelfTrans.localScale = GetVector3(tem[2]);
