@@ -118,7 +118,7 @@ public class AITemplate
 		List< AITemplate > td = new List< AITemplate >();
 		foreach(KeyValuePair< string, AITemplate > data in AITemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

@@ -74,7 +74,7 @@ public class CarStuffTemplate
 		List< CarStuffTemplate > td = new List< CarStuffTemplate >();
 		foreach(KeyValuePair< string, CarStuffTemplate > data in CarStuffTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

@@ -96,7 +96,7 @@ public class CarTemplate
 		foreach(KeyValuePair< string, CarTemplate > data in CarTemplate.msData)
 		{
 			// Because ":" is appended, Lis("car") matches "car" and "car:1" but never "car1".
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

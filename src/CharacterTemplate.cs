@@ -61,7 +61,7 @@ public class CharacterTemplate
 		List< CharacterTemplate > td = new List< CharacterTemplate >();
 		foreach(KeyValuePair< string, CharacterTemplate > data in CharacterTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

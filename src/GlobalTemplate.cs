@@ -59,7 +59,7 @@ public class GlobalTemplate
 		List< GlobalTemplate > td = new List< GlobalTemplate >();
 		foreach(KeyValuePair< string, GlobalTemplate > data in GlobalTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

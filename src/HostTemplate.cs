@@ -103,7 +103,7 @@ public class HostTemplate
 		{
 			// The prefix test works on whole ":"-separated parts, so Lis("p") returns "p" and
 			// "p:1" but not "p2".
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

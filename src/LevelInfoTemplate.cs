@@ -74,7 +74,7 @@ public class LevelInfoTemplate
 		List< LevelInfoTemplate > td = new List< LevelInfoTemplate >();
 		foreach(KeyValuePair< string, LevelInfoTemplate > data in LevelInfoTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

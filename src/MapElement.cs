@@ -35,16 +35,16 @@ public abstract class MapElement : MonoBehaviour
     public virtual JsonData ToJson()
     {
         JsonData jsonData = new JsonData();
-        jsonData["path"] = (resPathPrefix + name);
-        jsonData["px"] = (double)transform.localPosition.x;
-        jsonData["py"] = (double)transform.localPosition.y;
-        jsonData["pz"] = (double)transform.localPosition.z;
-        jsonData["rx"] = (double)transform.eulerAngles.x;
-        jsonData["ry"] = (double)transform.eulerAngles.y;
-        jsonData["rz"] = (double)transform.eulerAngles.z;
-        jsonData["sx"] = (double)transform.localScale.x;
-        jsonData["sy"] = (double)transform.localScale.y;
-        jsonData["sz"] = (double)transform.localScale.z;
+        jsonData["path"] = resPathPrefix + name;
+        jsonData["px"] = transform.localPosition.x;
+        jsonData["py"] = transform.localPosition.y;
+        jsonData["pz"] = transform.localPosition.z;
+        jsonData["rx"] = transform.eulerAngles.x;
+        jsonData["ry"] = transform.eulerAngles.y;
+        jsonData["rz"] = transform.eulerAngles.z;
+        jsonData["sx"] = transform.localScale.x;
+        jsonData["sy"] = transform.localScale.y;
+        jsonData["sz"] = transform.localScale.z;
         return jsonData;
     }
 

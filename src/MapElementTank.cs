@@ -45,10 +45,8 @@ public class MapElementTank : MapElement
         EndX = (float)(double)(jsonData["EndX"]);
 
         BoxCollider c = GetComponent<BoxCollider>();
-        Vector3 v3 = new Vector3((float)(double)(jsonData["bcx"]), (float)(double)(jsonData["bcy"]), (float)(double)(jsonData["bcz"]));
-        c.center = v3;
-        v3 = new Vector3((float)(double)(jsonData["bsx"]), (float)(double)(jsonData["bsy"]), (float)(double)(jsonData["bsz"]));
-        c.size = v3;
+        c.center = new Vector3((float)(double)(jsonData["bcx"]), (float)(double)(jsonData["bcy"]), (float)(double)(jsonData["bcz"]));
+        c.size = new Vector3((float)(double)(jsonData["bsx"]), (float)(double)(jsonData["bsy"]), (float)(double)(jsonData["bsz"]));
 
         // Offset of 150 ahead of the element's own z; the refz override returns this value.
         mRefz = transform.localPosition.z + 150;
@@ -106,32 +104,32 @@ public class MapElementTank : MapElement
     public override JsonData ToJson()
     {
         JsonData jsonData = new JsonData();
-        jsonData["path"] = (resPathPrefix + name);
-        jsonData["px"] = (double)transform.localPosition.x;
-        jsonData["py"] = (double)transform.localPosition.y;
-        jsonData["pz"] = (double)transform.localPosition.z;
+        jsonData["path"] = resPathPrefix + name;
+        jsonData["px"] = transform.localPosition.x;
+        jsonData["py"] = transform.localPosition.y;
+        jsonData["pz"] = transform.localPosition.z;
         // World euler angles are stored here, while position and scale are local.
-        jsonData["rx"] = (double)transform.eulerAngles.x;
-        jsonData["ry"] = (double)transform.eulerAngles.y;
-        jsonData["rz"] = (double)transform.eulerAngles.z;
-        jsonData["sx"] = (double)transform.localScale.x;
-        jsonData["sy"] = (double)transform.localScale.y;
-        jsonData["sz"] = (double)transform.localScale.z;
-        jsonData["RunTime"] = (double)(RunTime);
-        jsonData["BeginX"] = (double)(BeginX);
-        jsonData["EndX"] = (double)(EndX);
+        jsonData["rx"] = transform.eulerAngles.x;
+        jsonData["ry"] = transform.eulerAngles.y;
+        jsonData["rz"] = transform.eulerAngles.z;
+        jsonData["sx"] = transform.localScale.x;
+        jsonData["sy"] = transform.localScale.y;
+        jsonData["sz"] = transform.localScale.z;
+        jsonData["RunTime"] = RunTime;
+        jsonData["BeginX"] = BeginX;
+        jsonData["EndX"] = EndX;
 
         BoxCollider c = GetComponent<BoxCollider>();
-        jsonData["bcx"] = (double)c.center.x;
-        jsonData["bcy"] = (double)c.center.y;
-        jsonData["bcz"] = (double)c.center.z;
-        jsonData["bsx"] = (double)c.size.x;
-        jsonData["bsy"] = (double)c.size.y;
-        jsonData["bsz"] = (double)c.size.z;
+        jsonData["bcx"] = c.center.x;
+        jsonData["bcy"] = c.center.y;
+        jsonData["bcz"] = c.center.z;
+        jsonData["bsx"] = c.size.x;
+        jsonData["bsy"] = c.size.y;
+        jsonData["bsz"] = c.size.z;
 
-        jsonData["rbx"] = (double)mRebornPos.localPosition.x;
-        jsonData["rby"] = (double)mRebornPos.localPosition.y;
-        jsonData["rbz"] = (double)mRebornPos.localPosition.z;
+        jsonData["rbx"] = mRebornPos.localPosition.x;
+        jsonData["rby"] = mRebornPos.localPosition.y;
+        jsonData["rbz"] = mRebornPos.localPosition.z;
 
         return jsonData;
     }

@@ -68,7 +68,7 @@ public class MessageTemplate
 		{
 			// Lis() with no keys matches every record, since every key starts with the empty
 			// string.
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

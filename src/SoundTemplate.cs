@@ -66,7 +66,7 @@ public class SoundTemplate
 		List< SoundTemplate > td = new List< SoundTemplate >();
 		foreach(KeyValuePair< string, SoundTemplate > data in SoundTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

@@ -74,7 +74,7 @@ public class StoreTemplate
 		// order.
 		foreach(KeyValuePair< string, StoreTemplate > data in StoreTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

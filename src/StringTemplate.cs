@@ -54,7 +54,7 @@ public class StringTemplate
 		List< StringTemplate > td = new List< StringTemplate >();
 		foreach(KeyValuePair< string, StringTemplate > data in StringTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}

@@ -82,7 +82,7 @@ public class WeaponTemplate
 		List< WeaponTemplate > td = new List< WeaponTemplate >();
 		foreach(KeyValuePair< string, WeaponTemplate > data in WeaponTemplate.msData)
 		{
-			if(( (string) data.Key + ":" ).StartsWith(elementKeys) == false) continue;
+			if(( data.Key + ":" ).StartsWith(elementKeys) == false) continue;
 
 			td.Add(data.Value);
 		}
